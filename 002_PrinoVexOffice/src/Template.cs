@@ -1,0 +1,9 @@
+namespace PrinoVex.Office
+{
+    /// <summary>
+    /// No access modifier, so this class is internal to its assembly.
+    /// </summary>
+    class Template
+    {
+    }
+}
