@@ -10,8 +10,7 @@ namespace UIFrameworkUtils.Classes
         #region Attributes
 
         /// <summary>
-        /// Static and private; no constructor passes it to the base Exception, so Message shows the
-        /// framework default text, not this one.
+        /// The message every instance passes to the base Exception.
         /// </summary>
         private static string m_strMessage = "The percentage value provided is invalid and out of bounds.";
 
@@ -19,6 +18,17 @@ namespace UIFrameworkUtils.Classes
         /// Holds the invalid value tried to set to progress bar value.
         /// </summary>
         private int m_intProgressPercentage;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Builds the exception with the out-of-bounds message.
+        /// </summary>
+        public InvalidProgressPercentageValue() : base(m_strMessage)
+        {
+        }
 
         #endregion
 

@@ -205,7 +205,7 @@ namespace UIFrameworkUtils.Views
                         }
                         else if (p_strProduct.Contains("PowerPoint") || p_strProduct.Contains("PPTX"))
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/aboutus_ppt.png";
+                            this.m_DialogBox_ViewModel.ImageSource = "../Images/help_ppt.png";
                         }
                         else
                         {

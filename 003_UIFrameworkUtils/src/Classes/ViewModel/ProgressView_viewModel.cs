@@ -120,14 +120,10 @@ namespace UIFrameworkUtils.Classes.ViewModel
             {
                 if (m_intProgressPercentage != value)
                 {
-                    // This checks the stored value, not the incoming one, so any value is accepted
-                    // while the stored value is within 0..100; e.g. from 50, setting 150 is
-                    // stored.
-                    if (m_intProgressPercentage < 0 || m_intProgressPercentage > 100)
+                    // A value outside 0..100 is refused before assignment, so the stored value
+                    // stays in range.
+                    if (value < 0 || value > 100)
                     {
-                        // Once the stored value is out of range, every later change throws,
-                        // including a change back into range, because the check is made before
-                        // assignment.
                         throw new Classes.InvalidProgressPercentageValue { ProgressPercentage = value };
                     }
 

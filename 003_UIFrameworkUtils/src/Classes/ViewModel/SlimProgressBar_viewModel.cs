@@ -31,9 +31,8 @@ namespace UIFrameworkUtils.Classes.ViewModel
             {
                 if (m_intProgressPercentage != value)
                 {
-                    // The stored value is tested, not the incoming value, so an out-of-range value
-                    // gets through once and every later change then throws.
-                    if (m_intProgressPercentage < 0 || m_intProgressPercentage > 100)
+                    // A value outside 0..100 is refused before assignment.
+                    if (value < 0 || value > 100)
                     {
                         throw new Classes.InvalidProgressPercentageValue { ProgressPercentage = value };
                     }
