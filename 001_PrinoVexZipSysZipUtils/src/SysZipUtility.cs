@@ -1561,7 +1561,7 @@ namespace PrinoVex.Zip.SysZipUtils
                         return false;
                     }
 
-                    ProcessDirectory(folder, p_intFolderNameOffset);
+                    f_boolOperationStatus = ProcessDirectory(folder, p_intFolderNameOffset) || f_boolOperationStatus;
 
                 }
             }
