@@ -51,7 +51,7 @@ namespace PrinoVex.Office.Excel
 
                         objOfficeFile = new OfficeFile();
 
-                        OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, FilePath = strFile, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                        OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, FilePath = strFile, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
 
                         // Non-OOXML files, and every file in text-extract mode, still raise a
@@ -79,14 +79,12 @@ namespace PrinoVex.Office.Excel
                                     ex is MissingMediaResourceException || 
                                     ex is RegisteredManifestMissingException)
                             {
-                                // This false is overwritten below by boolRepairStatus. That value
-                                // is still the one left from the previous file, because the
-                                // assignment inside the try never completed.
-                                objOfficeFile.RepairStatus = false;
+                                // The file is reported as not repaired by the assignment below.
+                                boolRepairStatus = false;
                             }
 
                             OnProgressUpdate(new ProgressUpdateEventArgs()
-                            { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                            { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                             objOfficeFile.RepairStatus = boolRepairStatus;
                         }
@@ -105,6 +103,52 @@ namespace PrinoVex.Office.Excel
 
             // Only the status of the last file processed is returned, and an exception in the
             // outer loop ends the batch.
+            return boolRepairStatus;
+        }
+
+        /// <summary>
+        /// Repairs each OOXML file with the advanced sequence and packs it beside the source; the
+        /// repair exceptions reach the caller, as in the other readers.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override bool NormalRepair(List<string> p_listFileToRepair)
+        {
+            bool boolRepairStatus = false;
+
+            try
+            {
+                if (p_listFileToRepair?.Count > 0)
+                {
+                    foreach (var strFile in p_listFileToRepair)
+                    {
+                        var objOfficeFile = new OfficeFile();
+                        SourcePath = strFile;
+
+                        if (DetermineFileFormatSpecification(strFile) == FileFormatType.OOXML)
+                        {
+                            boolRepairStatus = RunOOXMLAdvancedRepairSequence(ref objOfficeFile);
+
+                            if (boolRepairStatus)
+                                boolRepairStatus = ConstructOOXMLFile(objOfficeFile);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+                when (ex is MainContentFileMissing ||
+                    ex is MissingMediaResourceException ||
+                    ex is RegisteredManifestMissingException)
+            {
+                LogFile.Error(ex.Message);
+                LogFile.Error(ex.StackTrace);
+                throw;
+            }
+            catch (Exception ex)
+            {
+                LogFile.Error(ex.Message);
+                LogFile.Error(ex.StackTrace);
+            }
+
             return boolRepairStatus;
         }
 
@@ -164,7 +208,7 @@ namespace PrinoVex.Office.Excel
                 p_objOfficeFile.PreviewMetaData = strPreviewMetaDataFolderPath;
                 p_objOfficeFile.TemporaryLocation = m_strDeflatedOOXMLPath;
 
-                 OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                 OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                 // When unpacking fails, no checks are made and false is returned, but the preview
                 // folder and paths above are still assigned.
@@ -177,12 +221,12 @@ namespace PrinoVex.Office.Excel
 
                     // Check if Content_Type.xml exists
                     bool boolContentTypeExists = DoesFileExists(m_strDeflatedOOXMLPath, CONTENT_TYPES_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // Check if Workbook.xml exists
                     string strWorkbookFolder = m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + EXCEL_DATAFOLDER;
                     bool boolWorkbookExists = DoesFileExists(strWorkbookFolder, WORKBOOK_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // A package with no workbook cannot be repaired, so this throws before any
                     // manifest is rebuilt. The caller catches it and marks the file as failed.
@@ -221,14 +265,14 @@ namespace PrinoVex.Office.Excel
                         ConstructContentTypeXml();
                     }
 
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // Parse Manifest files
                     ParseManifests();
 
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.EXCEL_REPAIR });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
 
                 }

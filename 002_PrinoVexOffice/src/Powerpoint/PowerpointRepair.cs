@@ -90,7 +90,7 @@ namespace PrinoVex.Office.Powerpoint
                         {
                             Pecentage = 0,
                             FilePath = FilePath,
-                            OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                            OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                         });
 
                         // Performing repair only if XML type and 
@@ -115,13 +115,13 @@ namespace PrinoVex.Office.Powerpoint
                                                        ex is MissingMediaResourceException ||
                                                        ex is RegisteredManifestMissingException)
                             {
-                                objOfficeFile.RepairStatus = false;
+                                boolReturnValue = false;
                             }
 
                             OnProgressUpdate(new ProgressUpdateEventArgs
                             {
                                 Pecentage = 100,
-                                OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                                OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                             });
 
                             // The repair status is taken from the return value of the sequence.
@@ -144,6 +144,56 @@ namespace PrinoVex.Office.Powerpoint
 
             // Only the result of the last file repaired is returned, not an overall result for the
             // batch.
+            return boolReturnValue;
+        }
+        #endregion
+
+        #region NormalRepairLogic
+        /// <summary>
+        /// Normal Repair Logic: repairs each OOXML file and packs it beside the source
+        /// </summary>
+        /// <param name="p_listFilesToRepair"></param>
+        /// <returns></returns>
+        public override bool NormalRepair(List<string> p_listFilesToRepair)
+        {
+            bool boolReturnValue = false;
+
+            try
+            {
+                if (p_listFilesToRepair?.Count > 0)
+                {
+                    foreach (string FilePath in p_listFilesToRepair)
+                    {
+                        OfficeFile objOfficeFile = new OfficeFile();
+                        SourcePath = FilePath;
+
+                        if (DetermineFileFormatSpecification(FilePath) == FileFormatType.OOXML)
+                        {
+                            boolReturnValue = RunOOXMLAdvancedRepairSequence(ref objOfficeFile);
+
+                            // Packing the repaired parts
+                            if (boolReturnValue)
+                            {
+                                boolReturnValue = ConstructOOXMLFile(objOfficeFile);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) when (ex is MainContentFileMissing ||
+                                       ex is MissingMediaResourceException ||
+                                       ex is RegisteredManifestMissingException)
+            {
+                LogFile.Error(ex.Message);
+                LogFile.Error(ex.StackTrace);
+                throw;
+            }
+            catch (Exception ex)
+            {
+                LogFile.Error(ex.Message);
+                LogFile.Error(ex.StackTrace);
+            }
+
             return boolReturnValue;
         }
         #endregion
@@ -225,7 +275,7 @@ namespace PrinoVex.Office.Powerpoint
                 OnProgressUpdate(new ProgressUpdateEventArgs
                 {
                     Pecentage = 0,
-                    OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                    OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                 });
 
                 // The manifests are checked and rebuilt only when unpacking succeeded. Otherwise
@@ -247,7 +297,7 @@ namespace PrinoVex.Office.Powerpoint
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
                         Pecentage = 10,
-                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
                     // Checking the PPT DATA FOLDER
@@ -257,7 +307,7 @@ namespace PrinoVex.Office.Powerpoint
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
                         Pecentage = 20,
-                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
                     // Without the main presentation part there is nothing to rebuild around. This
@@ -297,19 +347,19 @@ namespace PrinoVex.Office.Powerpoint
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
                         Pecentage = 30,
-                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
                         Pecentage = 40,
-                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
                         Pecentage = 50,
-                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.PowerpointRepair
+                        OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
                 }
             }

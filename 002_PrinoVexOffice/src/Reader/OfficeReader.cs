@@ -446,7 +446,7 @@ namespace PrinoVex.Office.Reader
         private void SysZipUtility_DeflateProgressChanged(int p_Progress)
         {
             // Extraction progress is reported under the repair category.
-            OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = p_Progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Do_repair });
+            OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = p_Progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
         }
 
         /// <summary>
@@ -766,13 +766,12 @@ namespace PrinoVex.Office.Reader
             try
             {
                String OOXMLFileExtension = Path.GetExtension(this.SourcePath);
-                // Changing the extension to "" leaves a trailing dot, and every dot in the path is
-                // then stripped, including any in folder names or the file stem.
-                String strRepairedFilePath = Path.ChangeExtension(this.SourcePath, "").Replace(".", "");
+                // Only the extension is removed; dots in folder names or the file stem stay.
+                String strRepairedFilePath = Path.ChangeExtension(this.SourcePath, null);
                 strRepairedFilePath +=  CommonMembers.REPAIRED;
                 // For "C:\a\b.docx" the result is "C:\a\b" plus REPAIRED plus ".docx"; the
                 // original extension is kept.
-                strRepairedFilePath = Path.ChangeExtension(strRepairedFilePath, OOXMLFileExtension);
+                strRepairedFilePath += OOXMLFileExtension;
 
                 
                 if(Directory.Exists(m_strDeflatedOOXMLPath))
@@ -1000,10 +999,10 @@ namespace PrinoVex.Office.Reader
                 }
 
                 // save progress status in percentage
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { FilePath = strSourcePath, Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Export_file });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { FilePath = strSourcePath, Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
                 
                 // initiate the save file operation
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Export_file });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
 
                 // ready the OOXML file for saving
                 if(Directory.Exists(objRepairedFile.TemporaryLocation))
@@ -1011,7 +1010,7 @@ namespace PrinoVex.Office.Reader
                     RetVal = SysZipUtility.Compress(objRepairedFile.TemporaryLocation, strSourcePath);
                 }
 
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 90, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Export_file });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 90, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
 
                 // check if user wants to save just the filtered text
                 if (p_objSaveParams.ExtractTextOnly == true)
@@ -1024,7 +1023,7 @@ namespace PrinoVex.Office.Reader
                     File.Copy(objRepairedFile.ExtractedTextPath, strFilteredTextPath, true);
                 }
 
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Export_file });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
             }
             catch(Exception exc)
             {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using PrinoVex.Office.ConfigurationSettings.ReaderModeEnum;
+using static PrinoVex.Office.ConfigurationSettings.ReaderModeEnum;
 
 namespace PrinoVex.Office.SupportedExtensions
 {

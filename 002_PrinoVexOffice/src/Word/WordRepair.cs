@@ -1,10 +1,9 @@
-using PrinoVex.Office.Archive;
 using PrinoVex.Office.Common;
 using PrinoVex.Office.ConfigurationSettings;
 using PrinoVex.Office.CustomExceptions;
 using PrinoVex.Office.IOffice;
 using PrinoVex.Office.Reader;
-using PrinoVex.Zip;
+using SysZipUtils = PrinoVex.Zip.SysZipUtils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -65,7 +64,7 @@ namespace PrinoVex.Office.Word
                         SourcePath = strFilePath;
                         FileFormatType FileType = DetermineFileFormatSpecification(strFilePath);
                         objOfficeFile = new OfficeFile();
-                        OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, FilePath = strFilePath, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                        OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, FilePath = strFilePath, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                         if (FileType == FileFormatType.OOXML)
                         {
                             if (!p_boolTextExtractMode)
@@ -90,18 +89,18 @@ namespace PrinoVex.Office.Word
                                 }
                                 catch (Exception e) when (e is MainContentFileMissing || e is MissingMediaResourceException || e is RegisteredManifestMissingException)
                                 {
-                                    // Overwritten by the assignment after the catch, which uses
-                                    // boolStatus as left before the throw.
-                                    objOfficeFile.RepairStatus = false;
+                                    // The file is reported as not repaired by the assignment after
+                                    // the catch.
+                                    boolStatus = false;
                                 }
-                                OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                                OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                                 objOfficeFile.RepairStatus = boolStatus;
                             }
                             else
                             {
-                                // Text-only mode leaves the file object unpopulated, yet
-                                // OnFileFound below still raises it.
-                                boolStatus = ExtractTextFromDocument();
+                                // Text-only mode fills only the extracted text of the file object
+                                // that OnFileFound below raises.
+                                boolStatus = ExtractTextFromDocument(ref objOfficeFile);
                             }
                         }
                         // A stop requested mid-file suppresses the report for that file; the loop
@@ -231,7 +230,8 @@ namespace PrinoVex.Office.Word
                 if (boolStatus)
                 {
                     // Opens the unpacked location with the shell's default handler before the
-                    // manifests are checked or rebuilt.
+                    // manifests are checked or rebuilt; a shell that cannot open it does not
+                    // stop the repair.
                     Process objProcess = new Process();
                     objProcess.StartInfo = new ProcessStartInfo
                     {
@@ -239,7 +239,8 @@ namespace PrinoVex.Office.Word
                         UseShellExecute = true,
                         Verb = @"open"
                     };
-                    objProcess.Start();
+                    try { objProcess.Start(); }
+                    catch (Exception exc) { LogFile.Error(exc.Message); }
                     // Existence is captured before the document check, so a missing main part
                     // throws before any manifest is written.
                     bool boolRefData = DoesFileExists(m_strDeflatedOOXMLPath, PrinoVex.Office.Common.CommonMembers.CONTENT_TYPES_XML);
@@ -856,7 +857,7 @@ namespace PrinoVex.Office.Word
                 p_objOfficeFile.PreviewMetaData = strRepairedMetaDataPath;
                 p_objOfficeFile.TemporaryLocation = m_strDeflatedOOXMLPath;
                 // Resets progress to 0 before the per-file milestones that follow.
-                OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0,  OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });                
+                OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0,  OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });                
                 if (boolStatus)
                 {
                     bool boolRels, boolRelsCorrupt, boolContentTypes;
@@ -866,9 +867,9 @@ namespace PrinoVex.Office.Word
                     // also treated as corrupt here.
                     boolRelsCorrupt = IsXmlCorrupt(RelsFolderPath, PrinoVex.Office.Common.CommonMembers.RELS_XML);
                     boolContentTypes = DoesFileExists(m_strDeflatedOOXMLPath, PrinoVex.Office.Common.CommonMembers.CONTENT_TYPES_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     bool boolDocument = DoesFileExists(m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + CommonMembers.WORD_DATAFOLDER, PrinoVex.Office.Common.CommonMembers.DOCUMENT_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     // Without the main document part there is nothing to repair; the exception
                     // propagates to AdvancedRepair, which marks the file failed.
                     if (!boolDocument)
@@ -897,15 +898,15 @@ namespace PrinoVex.Office.Word
                         File.Delete(m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + CommonMembers.CONTENT_TYPES_XML);
                         ConstructContentTypeXml();
                     }
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     // Runs after both manifests exist, since parsing reads them; its exceptions go
                     // up to the caller.
                     ParseManifests();
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     
                     // Progress jumps from 40 to 50 with no step in between; text stripping then
                     // reports 50..100.
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // Its result is ignored; the method returns only the unpacking status.
                     ReadDocumentXmlForText(ref p_objOfficeFile);
@@ -935,10 +936,29 @@ namespace PrinoVex.Office.Word
             return boolStatus;
         }
 
+        /// <summary>
+        /// Unpacks the current file and writes its text to a new temp folder.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]        
-        private bool ExtractTextFromDocument()
+        private bool ExtractTextFromDocument(ref OfficeFile p_objOfficeFile)
         {
-            return false;
+            bool boolStatus = false;
+            try
+            {
+                int intRefImage = -1;
+                if (DeflateOOXMLFile(out intRefImage))
+                {
+                    m_strRepairedMetaData = System.IO.Path.GetTempPath() + System.Guid.NewGuid().ToString();
+                    System.IO.Directory.CreateDirectory(m_strRepairedMetaData);
+                    boolStatus = ReadDocumentXmlForText(ref p_objOfficeFile);
+                }
+            }
+            catch (Exception exc)
+            {
+                LogFile.Error(exc.Message);
+                LogFile.Error(exc.StackTrace);
+            }
+            return boolStatus;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -1042,7 +1062,7 @@ namespace PrinoVex.Office.Word
                     // reader's buffer, so progress can reach 100 before the last characters are
                     // written.
                     int progress = (int)((((p_fileStream.Position * 200) + p_fileStream.Length) / (p_fileStream.Length * 2)) / 2);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50 + progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.WordRecovery });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50 + progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                 }
             }
             catch (Exception exc)

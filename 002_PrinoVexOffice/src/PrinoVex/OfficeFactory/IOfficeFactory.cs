@@ -12,7 +12,7 @@ namespace PrinoVex.OfficeFactory
         /// </summary>
         /// <param name="p_strFilePath">文件路径</param>
         /// <returns>Office读取实例</returns>
-        public abstract IOffice.IOfficeReader CreateInstance(string p_strFilePath);
+        public abstract Office.IOffice.IOfficeReader CreateInstance(string p_strFilePath);
     }
 
  }
