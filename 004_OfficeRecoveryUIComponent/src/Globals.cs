@@ -74,7 +74,7 @@ namespace OfficeRecoveryUIComponent
                 if (CheckIfAppRunning() == true)
                 {
                     DialogBoxParams searchDialogParams = new DialogBoxParams();
-                    searchDialogParams.Level = DialogBoxLevel.Information;
+                    searchDialogParams.Level = DialogBoxLevel.INFO;
                     searchDialogParams.Mode = DialogBoxType.OK;
 
                     // The alert uses the theme colour of the configured product with white text;

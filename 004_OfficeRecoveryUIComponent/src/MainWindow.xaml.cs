@@ -173,8 +173,8 @@ namespace OfficeRecoveryUIComponent
                 if (CheckIfAppRunning())
                 {
                     DialogBoxParams dialogBoxParams = new DialogBoxParams();
-                    dialogBoxParams.Level = DialogBoxLevel.Success;
-                    dialogBoxParams.Mode = DialogBoxType.OkOnly;
+                    dialogBoxParams.Level = DialogBoxLevel.INFO;
+                    dialogBoxParams.Mode = DialogBoxType.OK;
 
                     if (DialogBox.ShowAlert(Strings.APP_ALREADY_RUNNING, dialogBoxParams, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                                                                        "#" + "FFFFFF", ConfigurationSettings.GetProductName(), string.Empty))
@@ -195,8 +195,8 @@ namespace OfficeRecoveryUIComponent
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             DialogBoxParams dialogBoxParams = new DialogBoxParams();
-            dialogBoxParams.Level = DialogBoxLevel.Confirm;
-            dialogBoxParams.Mode = DialogBoxType.YesNo;
+            dialogBoxParams.Level = DialogBoxLevel.CONFIRM;
+            dialogBoxParams.Mode = DialogBoxType.YESNO;
             if (DialogBox.ShowAlert(Strings.EXIT_APPLICATION, dialogBoxParams, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor,
                                            ConfigurationSettings.GetProductName(), string.Empty))
             {
@@ -306,8 +306,8 @@ namespace OfficeRecoveryUIComponent
                 {
                     p_Model.DemoVersion = false;
                     DialogBoxParams dialogBoxParams = new DialogBoxParams();
-                    dialogBoxParams.Level = DialogBoxLevel.Information;
-                    dialogBoxParams.Mode = DialogBoxType.OkOnly;
+                    dialogBoxParams.Level = DialogBoxLevel.INFO;
+                    dialogBoxParams.Mode = DialogBoxType.OK;
                     DialogBox.ShowAlert(Strings.LICENSE_ACTIVATED, dialogBoxParams, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                                          "#" + "FFFFFF", ConfigurationSettings.GetProductName(), string.Empty);
                 }

@@ -9,6 +9,11 @@ using System.Windows.Controls;
 namespace OfficeRecoveryUIComponent.View
 {
     /// <summary>
+    /// Handler of AddFile.eFilesAdded, raised once the chosen files are to be repaired.
+    /// </summary>
+    public delegate void FilesAdded();
+
+    /// <summary>
     /// Interaction logic for AddFile.xaml
     /// </summary>
     public partial class AddFile : Window
@@ -30,7 +35,7 @@ namespace OfficeRecoveryUIComponent.View
         {
             m_SelfReference = this;
             InitializeComponent();
-            this.Title = Common.ConfigurationSettings.GetProductName();
+            this.Title = ConfigurationSettings.GetProductName();
             // The header check box starts ticked in the XAML, so the shared master status starts
             // true to match it.
             AddFile_ViewModel.s_MasterCheckBoxStatus = true;

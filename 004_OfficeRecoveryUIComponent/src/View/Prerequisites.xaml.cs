@@ -17,7 +17,7 @@ namespace OfficeRecoveryUIComponent.View
         public Prerequisites()
         {
             InitializeComponent();
-            this.Title = Common.ConfigurationSettings.GetProductName();
+            this.Title = ConfigurationSettings.GetProductName();
         }
 
                

@@ -497,7 +497,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         {
             try
             {
-                SearchSubfolders = Properties.Strings.SEARCH_RECURSIVELY;
+                SearchSubfolders = Strings.SEARCH_RECURSIVELY;
                 // The property name raised here differs from LabelSearchFile, so bindings to
                 // LabelSearchFile get no change notice.
                 LabelSearchFile = "Search File(s)";
@@ -505,8 +505,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 // passes its label as the parameter.
                 LabelAddFile = "Add File(s)";
                 LabelAddFolder = "Add Folder";
-                SubmitButton = Properties.Strings.SUBMIT_BUTTON;
-                CancelButton = Properties.Strings.CANCEL_BUTTON;
+                SubmitButton = Strings.SUBMIT_BUTTON;
+                CancelButton = Strings.CANCEL_BUTTON;
             }
             catch (Exception Ex)
             {
@@ -522,7 +522,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SetWindowIcon(string p_strProductName)
         {
-            // The check is case-sensitive, so "PowerPoint" does not match "Powerpoint" here.
+            // The check is case-sensitive and uses the ProductName spellings Word, Excel and
+            // PowerPoint.
             if (p_strProductName.Contains("Word"))
             {
                 WindowsIconPath = @"/PrinoVex Word Recovery;component/logo-64.ico";
@@ -531,7 +532,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             {
                 WindowsIconPath = @"/PrinoVex Excel Recovery;component/logo-64.ico";
             }
-            else if (p_strProductName.Contains("Powerpoint"))
+            else if (p_strProductName.Contains("PowerPoint"))
             {
                 WindowsIconPath = @"/PrinoVex Powerpoint Recovery;component/logo-64.ico";
             }
@@ -698,10 +699,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     DialogBoxParams p_objAlertDialogBoxParams = new DialogBoxParams()
                     {
                         Mode = DialogBoxType.OK,
-                        Level = DialogBoxLevel.Error
+                        Level = DialogBoxLevel.ERROR
                     };
 
-                    DialogBox.ShowAlert(Properties.Strings.NO_SELECT_REPAIR_ERROR, p_objAlertDialogBoxParams,
+                    DialogBox.ShowAlert(Strings.NO_SELECT_REPAIR_ERROR, p_objAlertDialogBoxParams,
                         ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                         ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName(), "");
                     return;
@@ -715,10 +716,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     DialogBoxParams p_objAlertDialogBoxParams = new DialogBoxParams()
                     {
                         Mode = DialogBoxType.OK,
-                        Level = DialogBoxLevel.Error
+                        Level = DialogBoxLevel.ERROR
                     };
 
-                    DialogBox.ShowAlert(Properties.Strings.FILE_DUPLICATE_ADD, p_objAlertDialogBoxParams,
+                    DialogBox.ShowAlert(Strings.FILE_DUPLICATE_ADD, p_objAlertDialogBoxParams,
                         ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                         ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName(), "");
                 }
@@ -782,10 +783,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                                 m_progressView = null;
                                 DialogBoxParams objDialogBoxParam = new DialogBoxParams()
                                 {
-                                    Level = DialogBoxLevel.Error,
+                                    Level = DialogBoxLevel.ERROR,
                                     Mode = DialogBoxType.OK,
                                 };
-                                DialogBox.ShowAlert(Properties.Strings.FILES_NOT_FOUND, objDialogBoxParam,
+                                DialogBox.ShowAlert(Strings.FILES_NOT_FOUND, objDialogBoxParam,
                                         ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                                         "#FFFFFF", ConfigurationSettings.GetProductName(), "");
                             });
@@ -961,7 +962,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             {
                 System.Windows.Forms.FolderBrowserDialog folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog
                 {
-                    Description = Properties.Strings.FOLDER_DIALOG_TEXT,
+                    Description = Strings.FOLDER_DIALOG_TEXT,
                     ShowNewFolderButton = false
                 };
 
@@ -1211,10 +1212,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
 
                         DialogBoxParams objDialogBoxParam = new DialogBoxParams()
                         {
-                            Level = DialogBoxLevel.Error,
+                            Level = DialogBoxLevel.ERROR,
                             Mode = DialogBoxType.OK
                         };
-                        DialogBox.ShowAlert(Properties.Strings.FILES_NOT_FOUND, objDialogBoxParam,
+                        DialogBox.ShowAlert(Strings.FILES_NOT_FOUND, objDialogBoxParam,
                             ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), "#FFFFFF",
                             ConfigurationSettings.GetProductName(), "");
                     });
@@ -1300,7 +1301,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     m_workerVolumeSearcher.CancelAsync();
                     DialogBoxParams p_objAlertDialogBoxParams = new DialogBoxParams()
                     {
-                        Level = DialogBoxLevel.Error,
+                        Level = DialogBoxLevel.ERROR,
                         Mode = DialogBoxType.OK
                     };
                 }

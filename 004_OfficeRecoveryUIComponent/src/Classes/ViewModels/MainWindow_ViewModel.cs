@@ -28,6 +28,11 @@ using UIFrameworkUtils.Classes;
 
 namespace OfficeRecoveryUIComponent.Classes.ViewModels
 {   
+    /// <summary>
+    /// Handler of MainWindow_ViewModel.ApplicationClosed, raised by the Exit command.
+    /// </summary>
+    public delegate void ApplicationClosedEventHandler(System.ComponentModel.CancelEventArgs e);
+
     #region Class MainWindow_ViewModel (Declaration)
     /// <summary>
     /// View model behind the main window. It drives three background flows (repair, save and
@@ -1195,8 +1200,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     // A viewer in demo mode returns without any message. Other demo editions
                     // explain the limitation and offer the buy link.
                     if (ConfigurationSettings.CheckIfProductIsAViewer()) return;
-                    l_params.Level = DialogBoxLevel.Alert;
-                    l_params.Mode = DialogBoxType.ForInformationAll;
+                    l_params.Level = DialogBoxLevel.ALERT;
+                    l_params.Mode = DialogBoxType.OK;
                     DialogBox.ShowAlert(Strings.DEMO_LIMITATION, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName(), ConfigurationSettings.GetBuyLink());
                     l_params = null;
                     return;
@@ -1204,8 +1209,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
 
                 if (!CheckIfFilesSelected())
                 {
-                    l_params.Level = DialogBoxLevel.Alert;
-                    l_params.Mode = DialogBoxType.ForInformationAll;
+                    l_params.Level = DialogBoxLevel.ALERT;
+                    l_params.Mode = DialogBoxType.OK;
                     DialogBox.ShowAlert(Strings.NO_SELECT_SAVE_ERROR, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                     l_params = null;
                     return;
@@ -1223,8 +1228,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
 
                 if (IsAccessRestricted(l_strDestinationPath))
                 {
-                    l_params.Level = DialogBoxLevel.Error;
-                    l_params.Mode = DialogBoxType.ForInformationAll;
+                    l_params.Level = DialogBoxLevel.ERROR;
+                    l_params.Mode = DialogBoxType.OK;
                     DialogBox.ShowAlert(Strings.ACCESS_DENIED, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                     l_params = null;
                     return;
@@ -1275,8 +1280,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 {
                     RenderTextPreview(l_objFile.ExtractedTextPath);
                     DialogBoxParams l_params = new DialogBoxParams();
-                    l_params.Level = DialogBoxLevel.Alert;
-                    l_params.Mode = DialogBoxType.ForInformationAll;
+                    l_params.Level = DialogBoxLevel.ALERT;
+                    l_params.Mode = DialogBoxType.OK;
                     if (DialogBox.ShowAlert(Strings.PREVIEW_FAILURE, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName()))
                     {
                         return;
@@ -1417,15 +1422,15 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
 
                 if (!CheckIfFilesSelected())
                 {
-                    l_params.Level = DialogBoxLevel.Alert;
-                    l_params.Mode = DialogBoxType.ForInformationAll;
+                    l_params.Level = DialogBoxLevel.ALERT;
+                    l_params.Mode = DialogBoxType.OK;
                     DialogBox.ShowAlert(Strings.NO_SELECT_CLOSE_ERROR, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                     l_params = null;
                     return;
                 }
 
-                l_params.Level = DialogBoxLevel.Confirmation;
-                l_params.Mode = DialogBoxType.YesNoButtons;
+                l_params.Level = DialogBoxLevel.CONFIRM;
+                l_params.Mode = DialogBoxType.YESNO;
                 // The confirmation text colour is fixed to white rather than taken from the
                 // configured text colour.
                 if (!DialogBox.ShowAlert(Strings.CONFIRM_CLOSE, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), "#FFFFFF", ConfigurationSettings.GetProductName()))
@@ -1581,8 +1586,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                         {
                             f_boolStop = true;
                             DialogBoxParams l_Alert = new DialogBoxParams();
-                            l_Alert.Level = DialogBoxLevel.Alert;
-                            l_Alert.Mode = DialogBoxType.YesNoButtons;
+                            l_Alert.Level = DialogBoxLevel.ALERT;
+                            l_Alert.Mode = DialogBoxType.YESNO;
                             // A false answer (No) cancels the worker and raises StopExtract. The
                             // save loop then breaks before saving this file.
                             if (!DialogBox.ShowAlert(Strings.INSUFFICIENT_SPACE, l_Alert, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), "#FFFFFF", ConfigurationSettings.GetProductName()))
@@ -1641,8 +1646,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (!e.Cancelled)
                 {
                     DialogBoxParams l_params = new DialogBoxParams();
-                    l_params.Mode = DialogBoxType.ForInformationAll;
-                    l_params.Level = DialogBoxLevel.Alert;
+                    l_params.Mode = DialogBoxType.OK;
+                    l_params.Level = DialogBoxLevel.ALERT;
                     DialogBox.ShowAlert(Strings.SAVE_SUCCESSFUL, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                     // The destination folder is opened through the shell "open" verb, which shows
                     // it in Explorer.
@@ -1703,8 +1708,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     System.Windows.Application.Current.Dispatcher.Invoke(() =>
                     {
                         DialogBoxParams q_params = new DialogBoxParams();
-                        q_params.Level = DialogBoxLevel.Alert;
-                        q_params.Mode = DialogBoxType.ForInformationAll;
+                        q_params.Level = DialogBoxLevel.ALERT;
+                        q_params.Mode = DialogBoxType.OK;
                         DialogBox.ShowAlert(Strings.PREVIEW_FAILURE, q_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                     });
                 }
@@ -1915,9 +1920,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             try
             {
                 OfficeParams l_objParams = new OfficeParams();
-                // The engine is given the explicit list of files. Text extraction is switched off
-                // during repair.
-                l_objParams.RepairMode = OfficeParams.RepairType.PassedFiles;
+                // The engine is given the explicit list of files. The advanced repair is the one
+                // that reports the tree and fills the preview and save paths. Text extraction is
+                // switched off during repair.
+                l_objParams.RepairMode = OfficeParams.RepairType.Advanced;
                 l_objParams.ExtractText = false;
                 l_objParams.RepairFileList = p_listFilesToRepair;
                 p_boolStatus = p_objOfficeReader.RepairFile(l_objParams);
@@ -2537,9 +2543,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             System.Windows.Controls.Button l_SenderButton = (System.Windows.Controls.Button)sender;
             try
             {
-                // Only the stop button whose caption is "OK" cancels the save. Any other sender is
-                // ignored.
-                if (l_SenderButton?.Content.ToString() == "OK")
+                // Only ProgressView's Stop button (caption "Stop") cancels the save. Any other
+                // sender is ignored.
+                if (l_SenderButton?.Content.ToString() == "Stop")
                 {
                     if (m_SaveWorker.IsBusy)
                     {
@@ -2566,9 +2572,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             try
             {
                 System.Windows.Controls.Button l_SenderButton = (System.Windows.Controls.Button)sender;
-                // As with the save, only an "OK" button stops the preview, and the engine is told
-                // to stop directly.
-                if (l_SenderButton != null && l_SenderButton.Content.ToString() == "OK")
+                // As with the save, only the "Stop" button stops the preview, and the engine is
+                // told to stop directly.
+                if (l_SenderButton != null && l_SenderButton.Content.ToString() == "Stop")
                 {
                     if (m_PreviewWorker != null && m_PreviewWorker.IsBusy)
                     {

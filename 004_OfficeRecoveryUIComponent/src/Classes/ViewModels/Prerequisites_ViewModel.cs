@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Configuration;
-using Common;
 
 namespace OfficeRecoveryUIComponent.Classes.ViewModels
 {
@@ -164,8 +163,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             catch (Exception l_ex)
             {
                 l_Item.Status = false;
-                LogFile.Error(l_ex.Message);
-                LogFile.Error(l_ex.StackTrace);
+                Common.LogFile.Error(l_ex.Message);
+                Common.LogFile.Error(l_ex.StackTrace);
             }
             finally
             {
@@ -200,7 +199,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             {
                 WindowsIconPath = "/PrinoVex Excel Recovery;component/logo-64.ico";
             }
-            else if (p_strProductName.Contains("Powerpoint"))
+            else if (p_strProductName.Contains("PowerPoint"))
             {
                 WindowsIconPath = "/PrinoVex Powerpoint Recovery;component/logo-64.ico";
             }

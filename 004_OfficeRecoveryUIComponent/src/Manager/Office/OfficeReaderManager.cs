@@ -120,7 +120,8 @@ namespace OfficeRecoveryUIComponent.Manager.Office
             }
             catch (Exception Ex)
             {
-                Common.LogFile.Error(Ex.Message);
+                // Invoke wraps what the factory throws, so the cause is logged, not the wrapper.
+                Common.LogFile.Error(Ex.GetBaseException().Message);
                 Common.LogFile.Error(Ex.StackTrace);
             }
             finally

@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using log4net.Appender;
+using log4net.Config;
+using OfficeRecoveryUIComponent.Manager.Office;
+using OfficeRecoveryUIComponent.Reader.Client;
+using OfficeRecoveryUIComponent.Reader.Manager;
+using Xunit;
+
+namespace OfficeRecoveryUIComponent.Tests
+{
+    /// <summary>
+    /// Code of the program that touches no WPF type; the configured product is
+    /// "PrinoVex PowerPoint Recovery" (App.config).
+    /// </summary>
+    public class ProgramTests
+    {
+        [Theory]
+        [InlineData("PrinoVex Word Recovery", "#2B5690", "Office Files|*.docx;")]
+        [InlineData("PrinoVex XLSX Viewer", "#176f40", "Office Files|*.xlsx;")]
+        [InlineData("PrinoVex PowerPoint Recovery", "#cb4a32", "Office Files|*.pptx;")]
+        [InlineData("PrinoVex Powerpoint Recovery", "", "")]
+        public void ProductNameChoosesThemeColourAndFileFilter(string p_strProductName, string p_strColour, string p_strFilter)
+        {
+            Assert.Equal(p_strColour, ConfigurationSettings.GetThemeColor(p_strProductName));
+            Assert.Equal(p_strFilter, ConfigurationSettings.GetFileExtensionFilter(p_strProductName));
+        }
+
+        [Fact]
+        public void ConfiguredProductIsThePowerPointRecoveryAndNoViewer()
+        {
+            Assert.Equal("#cb4a32", ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()));
+            Assert.False(ConfigurationSettings.CheckIfProductIsAViewer());
+        }
+
+        /// <summary>
+        /// The engine named by XML/OfficeReader.xml is loaded by path and its factory called with
+        /// the program's key, which the engine's licence check refuses.
+        /// </summary>
+        [Fact]
+        public void ReaderNamedByTheXmlIsFoundAndRefusesTheProgramsKey()
+        {
+            string l_strDir = AppDomain.CurrentDomain.BaseDirectory;
+            XElement l_Entry = XDocument.Load(Path.Combine(l_strDir, "XML", "OfficeReader.xml")).Descendants("Reader")
+                .Single(r => (string)r.Attribute("Name") == "Office Reader" && ((string)r.Attribute("Extensions")).Contains(Constants.FILE_POWERPOINT_DOCX));
+            OfficeReaderParams l_Params = new OfficeReaderParams
+            {
+                DllPath = Path.Combine(l_strDir, (string)l_Entry.Attribute("Dll")),
+                FactoryclassName = (string)l_Entry.Attribute("ClassName"),
+                Parameters = new object[] { "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" }
+            };
+            MemoryAppender l_Log = new MemoryAppender();
+            BasicConfigurator.Configure(l_Log);
+
+            Assert.Null(new OfficeReaderManager().GetOfficeReader(l_Params));
+            Assert.Contains("The provided authentication key is invalid", l_Log.GetEvents().Select(e => e.RenderedMessage));
+        }
+    }
+}
