@@ -35,6 +35,7 @@ namespace OfficeRecoveryUIComponent.View
         {
             m_SelfReference = this;
             InitializeComponent();
+            this.DataContext = new AddFile_ViewModel();
             this.Title = ConfigurationSettings.GetProductName();
             // The header check box starts ticked in the XAML, so the shared master status starts
             // true to match it.

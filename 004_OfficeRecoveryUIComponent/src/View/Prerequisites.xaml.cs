@@ -17,6 +17,7 @@ namespace OfficeRecoveryUIComponent.View
         public Prerequisites()
         {
             InitializeComponent();
+            this.DataContext = new OfficeRecoveryUIComponent.Classes.ViewModels.Prerequisites_ViewModel();
             this.Title = ConfigurationSettings.GetProductName();
         }
 

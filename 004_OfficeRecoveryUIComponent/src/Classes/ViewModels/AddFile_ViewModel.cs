@@ -114,7 +114,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (m_strSearchButton != value)
                 {
                     m_strSearchButton = value;
-                    OnPropertyChanged("SearchFileButton");
+                    OnPropertyChanged("LabelSearchFile");
                 }
             }
         }
@@ -133,7 +133,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (m_strAddFileButton != value)
                 {
                     m_strAddFileButton = value;
-                    OnPropertyChanged("AddFileButton");
+                    OnPropertyChanged("LabelAddFile");
                 }
             }
         }
@@ -152,7 +152,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (m_strAddFolderButton != value)
                 {
                     m_strAddFolderButton = value;
-                    OnPropertyChanged("AddFolderFileButton");
+                    OnPropertyChanged("LabelAddFolder");
                 }
             }
         }
@@ -498,8 +498,6 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             try
             {
                 SearchSubfolders = Strings.SEARCH_RECURSIVELY;
-                // The property name raised here differs from LabelSearchFile, so bindings to
-                // LabelSearchFile get no change notice.
                 LabelSearchFile = "Search File(s)";
                 // Must match the case labels "Add File(s)" in the command handlers if the button
                 // passes its label as the parameter.

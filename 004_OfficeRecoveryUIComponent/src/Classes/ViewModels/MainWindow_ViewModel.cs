@@ -493,7 +493,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (m_boolEnableTree != value)
                 {
                     m_boolEnableTree = value;
-                    this.OnPropertyChanged("DisableTreeView");
+                    this.OnPropertyChanged("TreeViewEnabled");
                 }
             }
         }
@@ -702,7 +702,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (m_strBuyLabel != value)
                 {
                     m_strBuyLabel = value;
-                    this.OnPropertyChanged("SaveLabel");
+                    this.OnPropertyChanged("BuyLabel");
                 }
             }
         }

@@ -47,7 +47,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             set
             {
                 m_TaskList = value;
-                OnPropertyChanged("RequisiteItemList");
+                OnPropertyChanged("RequisiteItemsList");
             }
         }
 
