@@ -1502,7 +1502,7 @@ namespace PrinoVex.Zip.SysZipUtils
                 if (IsSourceAFile(m_strSourcePath))
                 {
                     prefixLength = m_strSourcePath.LastIndexOf("\\") + 1;
-
+                    return WriteCompressedDataToFile(m_strSourcePath, prefixLength);
                 }
                 else
                 {

@@ -74,6 +74,7 @@ namespace PrinoVex.Office.Tests
         public void Dispose()
         {
             SysZipUtility.StopDecompress = false;
+            SysZipUtility.StopCompress = false;
             Directory.Delete(m_strRoot, true);
         }
 
@@ -235,6 +236,41 @@ namespace PrinoVex.Office.Tests
             Assert.True(File.Exists(Path.Combine(strDestination, "Repaired_a(1).docx")));
             Assert.Equal(TEXT, File.ReadAllText(Path.Combine(strDestination, "Filtered_a.txt")));
             Assert.Equal(ProgressCategory.Save, Assert.Single(m_listCategories.Distinct()));
+        }
+
+        [Fact]
+        public void StopExportEndsTheSaveAndALaterSaveWritesAgain()
+        {
+            OfficeReader objReader = NewReader("docx");
+            OfficeFile objFile = Assert.Single(Repair(objReader, false, Pack(Parts("docx"), "a.docx")));
+            var objParams = new SaveFileParams { File = objFile, DestinationPath = Directory.CreateDirectory(Path.Combine(m_strRoot, "out")).FullName };
+            bool boolStop = true;
+            objReader.eventProgress += e => { if (boolStop) objReader.StopExport(); };
+
+            Assert.False(objReader.SaveFile(objParams));
+            boolStop = false;
+            Assert.True(objReader.SaveFile(objParams));
+
+            using (ZipArchive objZip = ZipFile.OpenRead(Path.Combine(objParams.DestinationPath, "Repaired_a(1).docx")))
+            {
+                Assert.NotNull(objZip.GetEntry("word/document.xml"));
+            }
+        }
+
+        [Fact]
+        public void AFileThatCannotBeUnpackedSavesNoPackage()
+        {
+            OfficeReader objReader = NewReader("docx");
+            string strGood = Pack(Parts("docx"), "good.docx");
+            string strNotOffice = Path.Combine(m_strRoot, "notoffice.docx");
+            File.WriteAllText(strNotOffice, TEXT);
+            OfficeFile objFile = Repair(objReader, false, strGood, strNotOffice).Single(f => f.FileName == "notoffice.docx");
+            string strDestination = Directory.CreateDirectory(Path.Combine(m_strRoot, "out")).FullName;
+
+            Assert.False(objFile.RepairStatus);
+            objReader.SaveFile(new SaveFileParams { File = objFile, DestinationPath = strDestination, ExtractTextOnly = true });
+
+            Assert.False(File.Exists(Path.Combine(strDestination, "Repaired_notoffice.docx")));
         }
 
         [Theory]

@@ -147,6 +147,17 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
         }
 
         [Fact]
+        public void Compress_SingleFile_StoresItUnderItsName()
+        {
+            string f_strArchive = Path.Combine(m_strDir, "c.zip");
+            File.WriteAllBytes(Path.Combine(m_strDir, "good.docx"), s_stored);
+            Assert.True(SysZipUtility.Compress(m_strDir + "\\good.docx", f_strArchive));
+            var f_dictEntries = ReadArchive(f_strArchive);
+            Assert.Equal("good.docx", Assert.Single(f_dictEntries.Keys));
+            Assert.Equal(s_stored, f_dictEntries["good.docx"]);
+        }
+
+        [Fact]
         public void Compress_WithoutArchivePath_WritesBaseDirectoryPlusSourceNameZip()
         {
             string f_strSource = Path.Combine(m_strDir, Path.GetFileName(m_strDir));

@@ -210,8 +210,8 @@ namespace PrinoVex.Office.Excel
 
                  OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
-                // When unpacking fails, no checks are made and false is returned, but the preview
-                // folder and paths above are still assigned.
+                // When unpacking fails, no checks are made and false is returned; the preview
+                // folder is still assigned, and TemporaryLocation is empty.
                 if (boolResult)
                 {
                     // Check if _RELS folder exists

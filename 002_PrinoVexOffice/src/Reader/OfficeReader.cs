@@ -409,6 +409,8 @@ namespace PrinoVex.Office.Reader
                 // Each extraction goes to a new folder in the temp directory named after a GUID,
                 // so concurrent or repeated runs do not collide.
                 String filesToRepair = System.IO.Path.GetTempPath() + strGUID;
+                // Cleared first, so a file that cannot be unpacked never keeps the previous file's folder.
+                this.m_strDeflatedOOXMLPath = string.Empty;
 
                 // The handler is subscribed again on every call, so each extraction adds one more
                 // progress report per step.
@@ -953,6 +955,8 @@ namespace PrinoVex.Office.Reader
         public bool SaveFile(SaveFileParams p_objSaveParams)
         {
             bool RetVal = false;
+            // Cleared where each save begins, so an earlier StopExport does not empty this one.
+            SysZipUtility.StopCompress = false;
             try
             {
                 // repaired file content
@@ -1049,8 +1053,8 @@ namespace PrinoVex.Office.Reader
         /// </summary>
         public void StopExport()
         {
-            // The compress stop flag is static and is never cleared in this class, so later
-            // compressions may also see it set.
+            // The compress stop flag is static; it ends the file being written, and the next
+            // SaveFile or GetFileForPreview clears it.
             SysZipUtility.StopCompress = true;
             this.StopExportProcess = true;
         }
@@ -1071,6 +1075,7 @@ namespace PrinoVex.Office.Reader
         public bool GetFileForPreview(OfficeFile p_objOfficeFile)
         {
             bool boolRetVal = false;
+            SysZipUtility.StopCompress = false;
             try
             {
                 // The preview name always ends in ".pptx", whatever the reader mode; a GUID name

@@ -19,6 +19,7 @@ namespace OfficeRecoveryUIComponent.View
             InitializeComponent();
             this.DataContext = new OfficeRecoveryUIComponent.Classes.ViewModels.Prerequisites_ViewModel();
             this.Title = ConfigurationSettings.GetProductName();
+            LinkLabelSampleCSV.NavigateUri = new Uri(ConfigurationSettings.GetHelpLink());
         }
 
                

@@ -1717,6 +1717,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 // The plain-text preview is loaded whatever the outcome of the rendered preview.
                 RenderTextPreview(l_objFile.ExtractedTextPath);
                 PreviewProgress.ModelReference.ProgressPercentage = 100;
+                e.Cancel = m_PreviewWorker.CancellationPending;
             }
             catch (Exception exPreviewDo)
             {
@@ -1737,6 +1738,14 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 // The tree is enabled again before the dialog closes, whether the preview
                 // succeeded, failed or was stopped.
                 TreeViewEnabled = true;
+                // A stopped preview is not shown, and the same file can be previewed again.
+                if (e.Cancelled)
+                {
+                    CurrentlyBeingPreviewed = null;
+                    PreviewDocumentSource = null;
+                    PreviewTextSource = String.Empty;
+                    MainWindow.Obj_AxObjectHolder.CloseFile();
+                }
                 //Close the pReview controller
                 PreviewProgress.Tag = "Completed";
                 PreviewProgress?.Close();
@@ -2551,8 +2560,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     {
                         m_SaveWorker.CancelAsync();
                     }
-                    // The engine is told to stop exporting as well, because CancelAsync only
-                    // raises a flag that the save loop never reads.
+                    // The save loop stops before the next file, and the engine stops the file
+                    // being written.
+                    StopExtract = true;
                     this.OfficeReader.StopExport();
                 }
             }
