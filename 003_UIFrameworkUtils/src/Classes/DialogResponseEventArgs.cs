@@ -4,20 +4,19 @@ using System.Linq;
 namespace UIFrameworkUtils.Classes
 {
     /// <summary>
-    /// Internal with a private Response property, so no code outside this class can read or set the
-    /// response.
+    /// Carries the user's response (YES/NO) from the dialog box.
     /// </summary>
     class DialogResponseEventArgs
     {
         /// <summary>
         /// Decalred a variable to get a response (YES/NO) from dialog box.
         /// </summary>
-        private DialogueBoxResponse m_enumDialogBoxResponse;
+        private DialogueBoxResponse.DialogResponse m_enumDialogBoxResponse;
 
         /// <summary>
         /// Getter and setter for a variable to get a response (YES/NO) from dialog box.
         /// </summary>
-        private DialogueBoxResponse Response
+        public DialogueBoxResponse.DialogResponse Response
         {
             get { return m_enumDialogBoxResponse; }
 
