@@ -37,10 +37,12 @@ namespace OfficeRecoveryUIComponent.Tests
 
         /// <summary>
         /// The engine named by XML/OfficeReader.xml is loaded by path and its factory called with
-        /// the program's key, which the engine's licence check refuses.
+        /// the program's key, or with a null argument, which the engine's licence check refuses.
         /// </summary>
-        [Fact]
-        public void ReaderNamedByTheXmlIsFoundAndRefusesTheProgramsKey()
+        [Theory]
+        [InlineData("{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}")]
+        [InlineData(null)]
+        public void ReaderNamedByTheXmlIsFoundAndRefusesTheProgramsKey(string p_strKey)
         {
             string l_strDir = AppDomain.CurrentDomain.BaseDirectory;
             XElement l_Entry = XDocument.Load(Path.Combine(l_strDir, "XML", "OfficeReader.xml")).Descendants("Reader")
@@ -49,7 +51,7 @@ namespace OfficeRecoveryUIComponent.Tests
             {
                 DllPath = Path.Combine(l_strDir, (string)l_Entry.Attribute("Dll")),
                 FactoryclassName = (string)l_Entry.Attribute("ClassName"),
-                Parameters = new object[] { "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" }
+                Parameters = new object[] { p_strKey }
             };
             MemoryAppender l_Log = new MemoryAppender();
             BasicConfigurator.Configure(l_Log);

@@ -108,8 +108,9 @@ namespace OfficeRecoveryUIComponent.Manager.Office
                 }
 
                 // If no overload matches these types, objMethodInfo stays null and Invoke throws,
-                // which is caught and logged.
-                objMethodInfo = typeNewType.GetMethod(p_strMethodName, typeParamtersType);
+                // which is caught and logged. A null argument has no type and leaves its slot
+                // empty, so the method is then found by its name alone.
+                objMethodInfo = Array.IndexOf(typeParamtersType, null) < 0 ? typeNewType.GetMethod(p_strMethodName, typeParamtersType) : typeNewType.GetMethod(p_strMethodName);
 
                 //Create an Instance of the Object to fetch the Method
                 objInstanceOfTheClass = typeNewType.GetConstructor(Type.EmptyTypes).Invoke(null);
