@@ -1256,21 +1256,22 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         {
             try
             {
-                // Both previews are cleared before the file is examined, so a new selection never
-                // shows the previous file's content.
-                PreviewDocumentSource = null;
-                PreviewTextSource = String.Empty;
-
                 // The parameter must be the TextBlock of a tree item whose Tag carries the
                 // OfficeFile. Any other sender makes the cast throw, and the exception is logged
                 // below.
                 var l_objFile = ((TextBlock)parameter).Tag as OfficeFile;
 
-                // Clicking the file that is already previewed does nothing further.
+                // Clicking the file that is already previewed does nothing further, and its
+                // preview stays.
                 if (CurrentlyBeingPreviewed != null && CurrentlyBeingPreviewed.Equals(l_objFile))
                 {
                     return;
                 }
+
+                // Both previews are cleared before another file is previewed, so a new selection
+                // never shows the previous file's content.
+                PreviewDocumentSource = null;
+                PreviewTextSource = String.Empty;
 
                 CurrentlyBeingPreviewed = l_objFile;
 
@@ -2607,7 +2608,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         {
             try
             {
-                // A new repair run clears both previews first.
+                // A new repair run clears both previews first, so the file that was previewed can
+                // be previewed again.
+                this.CurrentlyBeingPreviewed = null;
                 this.PreviewDocumentSource = null;
                 this.PreviewTextSource = String.Empty;
                 this.ProgressRepair = new ProgressView(ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
