@@ -756,8 +756,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     if (RecursiveSearch)
                     {
                         // Besides filling objAllFiles, ListFilesRecursively appends every match
-                        // straight onto FileList as well, so FileList is written from this worker
-                        // thread while the walk is running.
+                        // onto FileList as well, through the UI thread, while the walk is running.
                         ListFilesRecursively(path, ref objAllFiles);
                         if (objAllFiles != null && objAllFiles.Count > 0)
                         {
@@ -1050,9 +1049,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                             Size = file.Length / 1024
                         };
 
-                        // The same entry is also added to FileList, which the caller later
-                        // replaces with p_listFiles when that list is not empty.
-                        FileList?.Add(objFileInfoDataModel);
+                        // The same entry is also added to FileList, on the UI thread that reads
+                        // it, and the caller later replaces FileList with p_listFiles when that
+                        // list is not empty.
+                        Application.Current.Dispatcher.Invoke(() => FileList?.Add(objFileInfoDataModel));
                         p_listFiles?.Add(objFileInfoDataModel);
 
                         // fileCount starts at 1, so the first of 4 files gives 25 and the last
