@@ -210,10 +210,10 @@ namespace OfficeRecoveryUIComponent
                 }
                 base.OnClosing(e);
 
-                // Start a new thread to remove temp files.
-                System.ComponentModel.BackgroundWorker workerGarbageCleaner = new System.ComponentModel.BackgroundWorker();
-                workerGarbageCleaner.DoWork += F_workerGarbageCleaner_DoWork;
-                workerGarbageCleaner.RunWorkerAsync(OfficeRecoveryUIComponent.Classes.ViewModels.MainWindow_ViewModel.MainWindow_VMInstance.FolderTree);
+                // Start a new thread to remove temp files. It is a foreground thread, so the
+                // process waits for it after Shutdown.
+                DoWorkEventArgs argsGarbageCleaner = new DoWorkEventArgs(OfficeRecoveryUIComponent.Classes.ViewModels.MainWindow_ViewModel.MainWindow_VMInstance.FolderTree);
+                new Thread(() => F_workerGarbageCleaner_DoWork(null, argsGarbageCleaner)).Start();
 
                 System.Windows.Application.Current.Shutdown();
             }
