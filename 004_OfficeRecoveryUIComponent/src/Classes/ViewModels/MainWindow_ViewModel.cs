@@ -66,6 +66,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// </summary>
         private BackgroundWorker m_PreviewWorker = null;
         /// <summary>
+        /// XPS document behind the Word preview, kept open while it is shown.
+        /// </summary>
+        private XpsDocument m_objXpsDocument = null;
+        /// <summary>
         /// It denotes the collection of files to repair.
         /// </summary>
         private ObservableCollection<Tree_DataModel> m_treeFolderView = null;
@@ -2315,6 +2319,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
                     this.PreviewDocumentSource = l_objXpdDoc.GetFixedDocumentSequence();
+                    // The previous preview's XPS document is closed once it is replaced.
+                    m_objXpsDocument?.Close();
+                    m_objXpsDocument = l_objXpdDoc;
                 });
                 l_intStatus = 1;
             }
