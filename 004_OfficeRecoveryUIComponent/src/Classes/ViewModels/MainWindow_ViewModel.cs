@@ -2353,6 +2353,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             {
                 // The previous file is closed before a new one is opened in the ActiveX holder.
                 MainWindow.Obj_AxObjectHolder.CloseFile();
+                // The handler is removed before it is added, so it is attached only once.
+                OfficeRecoveryUIComponent.AxContainer.ObjectHolder.PreviewProgressChanged -= ObjectHolder_PreviewProgressChanged;
                 OfficeRecoveryUIComponent.AxContainer.ObjectHolder.PreviewProgressChanged += ObjectHolder_PreviewProgressChanged;
                 MainWindow.Obj_AxObjectHolder.OpenFile(f_strPreviewFilePath);
             }
