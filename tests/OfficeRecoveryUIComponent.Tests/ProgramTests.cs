@@ -7,6 +7,8 @@ using log4net.Config;
 using OfficeRecoveryUIComponent.Manager.Office;
 using OfficeRecoveryUIComponent.Reader.Client;
 using OfficeRecoveryUIComponent.Reader.Manager;
+using UIFrameworkUtils.Classes;
+using UIFrameworkUtils.Classes.ViewModel;
 using Xunit;
 
 namespace OfficeRecoveryUIComponent.Tests
@@ -58,6 +60,25 @@ namespace OfficeRecoveryUIComponent.Tests
 
             Assert.Null(new OfficeReaderManager().GetOfficeReader(l_Params));
             Assert.Contains("The provided authentication key is invalid", l_Log.GetEvents().Select(e => e.RenderedMessage));
+        }
+
+        /// <summary>
+        /// The progress views refuse a percentage outside 0..100 and keep the value they had, so
+        /// the next value in range is taken.
+        /// </summary>
+        [Fact]
+        public void ProgressRefusesAPercentageOutOfRangeAndTakesTheNextOne()
+        {
+            ProgressView_viewModel l_Progress = new ProgressView_viewModel { ProgressPercentage = 50 };
+            Assert.Throws<InvalidProgressPercentageValue>(() => l_Progress.ProgressPercentage = 150);
+            Assert.Equal(50, l_Progress.ProgressPercentage);
+            l_Progress.ProgressPercentage = 60;
+            Assert.Equal(60, l_Progress.ProgressPercentage);
+
+            SlimProgressBar_viewModel l_SlimBar = new SlimProgressBar_viewModel();
+            Assert.Throws<InvalidProgressPercentageValue>(() => l_SlimBar.ProgressPercentage = -1);
+            l_SlimBar.ProgressPercentage = 30;
+            Assert.Equal(30, l_SlimBar.ProgressPercentage);
         }
     }
 }
