@@ -174,10 +174,16 @@ namespace PrinoVex.Office.Tests
         [InlineData("pptx", "ppt/presentation.xml")]
         [InlineData("docx", "media")]
         [InlineData("docx", "override")]
+        [InlineData("docx", "rels")]
+        [InlineData("xlsx", "rels")]
         public void DamageThatCannotBeRepairedIsReportedAfterAGoodFile(string p_strExt, string p_strDamage)
         {
             var dictParts = Parts(p_strExt);
-            if (p_strDamage == "media")
+            if (p_strDamage == "rels")
+            {
+                dictParts[s_dictPackages[p_strExt][1][0]] = "<Relationships";
+            }
+            else if (p_strDamage == "media")
             {
                 dictParts["word/_rels/document.xml.rels"] = "<Relationships xmlns=\"" + RELS_NS + "\"><Relationship Id=\"rId9\" Type=\"t\" Target=\"media/image1.png\"/></Relationships>";
             }
@@ -211,6 +217,20 @@ namespace PrinoVex.Office.Tests
             {
                 Assert.NotNull(objZip.GetEntry("[Content_Types].xml"));
             }
+            // A file that is gone, then one whose part relationships are malformed: the batch is
+            // not reported repaired.
+            var dictBad = Parts(p_strExt);
+            dictBad[s_dictPackages[p_strExt][1][0]] = "<Relationships";
+            var listBatch = new List<string> { strSource, Path.Combine(m_strRoot, "gone." + p_strExt), Pack(dictBad, "bad." + p_strExt) };
+            Assert.False(NewReader(p_strExt).RepairFile(new OfficeParams { RepairFileList = listBatch, RepairMode = OfficeParams.RepairType.Normal }));
+        }
+
+        [Fact]
+        public void AFileThatIsGoneIsSkippedAndTheBatchGoesOn()
+        {
+            var listFiles = Repair(NewReader("pptx"), false, Path.Combine(m_strRoot, "gone.pptx"), Pack(Parts("pptx"), "good.pptx"));
+
+            Assert.Equal("good.pptx", Assert.Single(listFiles).FileName);
         }
 
         [Fact]

@@ -147,6 +147,7 @@ namespace PrinoVex.Office.Excel
             {
                 LogFile.Error(ex.Message);
                 LogFile.Error(ex.StackTrace);
+                boolRepairStatus = false;
             }
 
             return boolRepairStatus;
@@ -297,6 +298,8 @@ namespace PrinoVex.Office.Excel
             {
                 LogFile.Error(ex.Message);
                 LogFile.Error(ex.StackTrace);
+                // A step that failed after unpacking leaves the file not repaired.
+                boolResult = false;
             }
 
             return boolResult;
@@ -467,10 +470,10 @@ namespace PrinoVex.Office.Excel
                         || file.FullName.Contains(ACTIVE_X) || file.FullName.Contains(PRINTER_SETTINGS) 
                         || file.Extension.Equals(".vml"))
                     {
-                        // A name containing ".xml" ends the scan of this whole directory with
-                        // break, not continue, so later files in the same folder are never listed.
+                        // A name containing ".xml" is skipped; the later files in the same folder
+                        // are still listed.
                         if (file.Name.Contains(".xml"))
-                            break;
+                            continue;
 
                         // Files whose name contains "oleObject" are skipped here and never get a
                         // Default entry.

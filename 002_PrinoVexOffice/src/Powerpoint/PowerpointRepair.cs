@@ -111,6 +111,12 @@ namespace PrinoVex.Office.Powerpoint
                             {
                                 boolReturnValue = RunOOXMLAdvancedRepairSequence(ref objOfficeFile);
                             }
+                            catch (FileDoesNotExistException)
+                            {
+                                // A file that no longer exists is skipped without a report, and
+                                // the batch goes on with the next file.
+                                continue;
+                            }
                             catch (Exception ex) when (ex is MainContentFileMissing || 
                                                        ex is MissingMediaResourceException ||
                                                        ex is RegisteredManifestMissingException)
@@ -192,6 +198,7 @@ namespace PrinoVex.Office.Powerpoint
             {
                 LogFile.Error(ex.Message);
                 LogFile.Error(ex.StackTrace);
+                boolReturnValue = false;
             }
 
             return boolReturnValue;
@@ -383,6 +390,8 @@ namespace PrinoVex.Office.Powerpoint
             {
                 LogFile.Error(ex.Message);
                 LogFile.Error(ex.StackTrace);
+                // A step that failed after unpacking leaves the file not repaired.
+                boolReturnValue = false;
             }
 
             return boolReturnValue;
@@ -630,7 +639,7 @@ namespace PrinoVex.Office.Powerpoint
                         {
                             // Skip image.xml.rel
                             // Skip xlsx.xml.rels for embedded objects
-                            break;
+                            continue;
                         }
                         else if (fleInfo.Name.Contains("oleObject"))
                         {

@@ -241,6 +241,7 @@ namespace PrinoVex.Office.Word
                     };
                     try { objProcess.Start(); }
                     catch (Exception exc) { LogFile.Error(exc.Message); }
+                    objProcess.Dispose();
                     // Existence is captured before the document check, so a missing main part
                     // throws before any manifest is written.
                     bool boolRefData = DoesFileExists(m_strDeflatedOOXMLPath, PrinoVex.Office.Common.CommonMembers.CONTENT_TYPES_XML);
@@ -282,6 +283,7 @@ namespace PrinoVex.Office.Word
             {
                 LogFile.Error(exc.Message);
                 LogFile.Error(exc.StackTrace);
+                boolStatus = false;
             }
             return boolStatus;
         }
@@ -488,11 +490,11 @@ namespace PrinoVex.Office.Word
                     // extension; all other files get an Override entry by part name.
                     if (FileName.FullName.Contains(CommonMembers.MEDIA) || FileName.FullName.Contains(CommonMembers.EMBEDDINGS) || FileName.FullName.Contains(CommonMembers.ACTIVE_X))
                     {
-                        // An xml file in one of these folders stops the scan of the rest of that
-                        // directory's files; subdirectories are still visited.
+                        // An xml file in one of these folders is skipped; the rest of that
+                        // directory's files and its subdirectories are still visited.
                         if (FileName.Name.Contains(".xml"))
                         {
-                            break;
+                            continue;
                         }
                         // The extension is taken without its dot and compared case-sensitively, so
                         // "PNG" and "png" are registered separately.
@@ -562,9 +564,9 @@ namespace PrinoVex.Office.Word
             try
             {
                 // Matches by substring in this fixed order, so the first check that fits wins;
-                // e.g. STYLES_XML is tested before STYLES_WITH_EFFECTS_XML and COMMENTS before
-                // COMMENTS_IDS and COMMENTS_EXTENDED, so a more specific name containing an
-                // earlier one takes the earlier content type.
+                // STYLES_XML and COMMENTS are whole file names, so stylesWithEffects.xml,
+                // commentsIds.xml and commentsExtended.xml do not fit them and reach their own
+                // checks below.
                 if (p_strCanonicalName.Contains(CommonMembers.DOCUMENT_XML))
                 {
                     p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.DOCUMENT_ATTRIBUTE);
@@ -908,7 +910,8 @@ namespace PrinoVex.Office.Word
                     // reports 50..100.
                     OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
-                    // Its result is ignored; the method returns only the unpacking status.
+                    // Its result is ignored; the method returns the unpacking status, or false
+                    // when a step after unpacking failed.
                     ReadDocumentXmlForText(ref p_objOfficeFile);
                 }
             }
@@ -932,6 +935,8 @@ namespace PrinoVex.Office.Word
             {
                 LogFile.Error(exc.Message);
                 LogFile.Error(exc.StackTrace);
+                // A step that failed after unpacking leaves the file not repaired.
+                boolStatus = false;
             }
             return boolStatus;
         }
