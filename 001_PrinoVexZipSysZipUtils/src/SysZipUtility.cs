@@ -166,6 +166,10 @@ namespace PrinoVex.Zip.SysZipUtils
             {
                 throw;
             }
+            catch (FileIsBeingAccessedException)
+            {
+                throw;
+            }
             catch (FileNotFoundException f_fExp)
             {
                 LogFile.Error(f_fExp.Message);
@@ -208,6 +212,11 @@ namespace PrinoVex.Zip.SysZipUtils
                 }
                 else if (p_Mode == Configuration.MODE.COMPRESS)
                 {
+                    if (Directory.Exists(p_strOutputDirectory))
+                    {
+                        p_strOutputDirectory = Path.Combine(p_strOutputDirectory, Path.ChangeExtension(Path.GetFileName(p_strSourceFilePath), Common.ZIP_EXTENSION));
+                    }
+
                     InitializeFileStreams(p_strOutputDirectory, p_strSourceFilePath);
 
                     m_strOutputPath = p_strOutputDirectory;
@@ -343,7 +352,10 @@ namespace PrinoVex.Zip.SysZipUtils
                         f_objZipEntry.LocalHeader = ReadLocalFileHeader();
                         f_objZipEntry.LocalHeader.ZipLocalHeaderSignature = f_intNumber;
 
-                        if (f_objZipEntry.LocalHeader.FileName.Contains(".docx") || f_objZipEntry.LocalHeader.FileName.Contains(".xlsx") || f_objZipEntry.LocalHeader.FileName.Contains(".pptx"))
+                        long f_longDataEnd = m_fileSource.Position + f_objZipEntry.LocalHeader.ExtraFieldLength + f_objZipEntry.LocalHeader.CompressedSize;
+
+                        //Skip the entry's data when its header places it inside the archive; otherwise keep scanning byte by byte.
+                        if (f_longDataEnd > m_fileSource.Position && f_longDataEnd <= m_fileSource.Length)
                         {
                             m_fileSource.Seek(f_objZipEntry.LocalHeader.ExtraFieldLength, System.IO.SeekOrigin.Current);
                             m_fileSource.Seek(f_objZipEntry.LocalHeader.CompressedSize, System.IO.SeekOrigin.Current);
@@ -402,7 +414,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                     m_binarySourceReader.Read(buffer, 0, f_objHeader.FileNameLength);
 
-                    f_objHeader.FileName = Encoding.ASCII.GetString(buffer);
+                    f_objHeader.FileName = StringCodec.Default.ZipInputEncoding(f_objHeader.GeneralPurposeFlag).GetString(buffer);
 
                 }
             }
@@ -623,7 +635,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                     m_binarySourceReader.Read(buffer, 0, f_objHeader.FileNameLength);
 
-                    f_objHeader.FileName = Encoding.ASCII.GetString(buffer);
+                    f_objHeader.FileName = StringCodec.Default.ZipInputEncoding(f_objHeader.GeneralPurposeFlag).GetString(buffer);
 
                 }
 
@@ -702,7 +714,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                             m_binarySourceReader.Read(buffer, 0, f_objHeader.FileNameLength);
 
-                            f_objHeader.FileName = Encoding.ASCII.GetString(buffer);
+                            f_objHeader.FileName = StringCodec.Default.ZipInputEncoding(f_objHeader.GeneralPurposeFlag).GetString(buffer);
 
                         }
 
@@ -985,7 +997,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                             if (m_binarySourceReader.Read(buffer, 0, f_objCDRecord.FileNameLength) > 0)
                             {
-                                string strTemp = Encoding.ASCII.GetString(buffer);
+                                string strTemp = StringCodec.Default.ZipInputEncoding(f_objCDRecord.GeneralPurposeFlag).GetString(buffer);
 
                                 f_objCDRecord.FileName = strTemp;
                             }
@@ -1218,6 +1230,10 @@ namespace PrinoVex.Zip.SysZipUtils
                         {
                             WriteDataToDestination(ref m_streamZippedSource, ref m_deflateSource, ref m_streamOutput, m_Entry);
                         }
+                        else
+                        {
+                            m_streamZippedSource?.Close();
+                        }
                     }
                     else if (m_Entry.LocalHeader.CompressionMethod == 0)
                     {
@@ -1226,6 +1242,10 @@ namespace PrinoVex.Zip.SysZipUtils
                         if (m_streamOutput != null && m_streamZippedSource != null)
                         {
                             WriteDataToDestination(ref m_streamZippedSource, ref m_streamOutput, m_Entry);
+                        }
+                        else
+                        {
+                            m_streamZippedSource?.Close();
                         }
 
                     }
@@ -1296,7 +1316,7 @@ namespace PrinoVex.Zip.SysZipUtils
             }
             catch (Exception fileNameIssue) when (fileNameIssue.Message.Contains("Could not find a part"))
             {
-
+                LogFile.Error(fileNameIssue.Message);
             }
             catch (Exception initializeExp)
             {
@@ -1442,9 +1462,11 @@ namespace PrinoVex.Zip.SysZipUtils
 
                 byte[] f_bytes = new byte[p_zipEntry.LocalHeader.CompressedSize];
 
-                if (p_streamSourceArchive.Read(f_bytes, 0, p_zipEntry.LocalHeader.CompressedSize) > -1)
+                int f_intBytesRead = p_streamSourceArchive.Read(f_bytes, 0, p_zipEntry.LocalHeader.CompressedSize);
+
+                if (f_intBytesRead > 0)
                 {
-                    p_streamOutput.Write(f_bytes, 0, f_bytes.Length);
+                    p_streamOutput.Write(f_bytes, 0, f_intBytesRead);
                 }
 
 
@@ -1531,7 +1553,7 @@ namespace PrinoVex.Zip.SysZipUtils
         /// <returns></returns>
         private bool ProcessDirectory(string p_strSourceDirectory, int p_intFolderNameOffset)
         {
-            bool f_boolOperationStatus = false;
+            bool f_boolOperationStatus = true;
 
             try
             {
@@ -1548,7 +1570,7 @@ namespace PrinoVex.Zip.SysZipUtils
                             return false;
                         }
 
-                        f_boolOperationStatus = WriteCompressedDataToFile(file, p_intFolderNameOffset);
+                        f_boolOperationStatus = WriteCompressedDataToFile(file, p_intFolderNameOffset) && f_boolOperationStatus;
                     }
                 }
 
@@ -1561,7 +1583,7 @@ namespace PrinoVex.Zip.SysZipUtils
                         return false;
                     }
 
-                    f_boolOperationStatus = ProcessDirectory(folder, p_intFolderNameOffset) || f_boolOperationStatus;
+                    f_boolOperationStatus = ProcessDirectory(folder, p_intFolderNameOffset) && f_boolOperationStatus;
 
                 }
             }
@@ -1569,11 +1591,13 @@ namespace PrinoVex.Zip.SysZipUtils
             {
                 LogFile.Error(fExp.Message);
                 LogFile.Error(fExp.StackTrace);
+                f_boolOperationStatus = false;
             }
             catch (Exception fExp)
             {
                 LogFile.Error(fExp.Message);
                 LogFile.Error(fExp.StackTrace);
+                f_boolOperationStatus = false;
             }
 
             return f_boolOperationStatus;
@@ -1686,6 +1710,7 @@ namespace PrinoVex.Zip.SysZipUtils
             }
             finally
             {
+                ((IDisposable)f_objSysZip)?.Dispose();
                 f_objSysZip = null;
             }
 
@@ -1739,6 +1764,7 @@ namespace PrinoVex.Zip.SysZipUtils
             }
             finally
             {
+                ((IDisposable)f_objSysZip)?.Dispose();
                 f_objSysZip = null;
             }
 

@@ -34,17 +34,18 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
         /// <summary>
         /// Writes a deflated "a.txt" and a stored entry; a seekable stream puts real sizes in the local headers.
         /// </summary>
-        private string MakeArchive(string p_strName, string p_strStoredName = "sub/b.bin")
+        private string MakeArchive(string p_strName, string p_strStoredName = "sub/b.bin", byte[] p_bytesStored = null)
         {
             string f_strPath = Path.Combine(m_strDir, p_strName);
+            byte[] f_bytesStored = p_bytesStored ?? s_stored;
             var f_crc = new Crc32();
-            f_crc.Update(s_stored);
+            f_crc.Update(f_bytesStored);
             using (var f_zip = new ZipOutputStream(File.Create(f_strPath)) { NameTransform = null })
             {
                 f_zip.PutNextEntry(new ZipEntry("a.txt") { Size = s_deflated.Length });
                 f_zip.Write(s_deflated, 0, s_deflated.Length);
-                f_zip.PutNextEntry(new ZipEntry(p_strStoredName) { CompressionMethod = CompressionMethod.Stored, Size = s_stored.Length, Crc = f_crc.Value });
-                f_zip.Write(s_stored, 0, s_stored.Length);
+                f_zip.PutNextEntry(new ZipEntry(p_strStoredName) { CompressionMethod = CompressionMethod.Stored, Size = f_bytesStored.Length, Crc = f_crc.Value });
+                f_zip.Write(f_bytesStored, 0, f_bytesStored.Length);
             }
             return f_strPath;
         }
@@ -53,6 +54,13 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
         {
             Assert.Equal(s_deflated, File.ReadAllBytes(Path.Combine(p_strFolder, "a.txt")));
             Assert.Equal(s_stored, File.ReadAllBytes(Path.Combine(p_strFolder, "sub", "b.bin")));
+        }
+
+        private static void AssertNotLocked(string p_strPath)
+        {
+            using (File.Open(p_strPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            {
+            }
         }
 
         private void MakeSourceFolder(string p_strFolder)
@@ -83,10 +91,12 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
             var f_listProgress = new List<int>();
             DeflateProgress f_handler = p => { lock (f_listProgress) f_listProgress.Add(p); };
             string f_strOut = Path.Combine(m_strDir, "out");
+            string f_strArchive = MakeArchive("t.zip");
             SysZipUtility.DeflateProgressChanged += f_handler;
             try
             {
-                Assert.True(SysZipUtility.Decompress(MakeArchive("t.zip"), f_strOut));
+                Assert.True(SysZipUtility.Decompress(f_strArchive, f_strOut));
+                AssertNotLocked(f_strArchive);
             }
             finally
             {
@@ -108,6 +118,24 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
         }
 
         [Fact]
+        public void Decompress_StoredNestedArchive_IsWrittenAsOneFile()
+        {
+            string f_strOut = Path.Combine(m_strDir, "out");
+            byte[] f_bytesInner = File.ReadAllBytes(MakeArchive("inner.zip"));
+            Assert.True(SysZipUtility.Decompress(MakeArchive("t.zip", "inner.zip", f_bytesInner), f_strOut));
+            Assert.Equal(new[] { "a.txt", "inner.zip" }, Directory.GetFileSystemEntries(f_strOut).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(f_bytesInner, File.ReadAllBytes(Path.Combine(f_strOut, "inner.zip")));
+        }
+
+        [Fact]
+        public void Decompress_Utf8EntryName_KeepsItsName()
+        {
+            string f_strOut = Path.Combine(m_strDir, "out");
+            Assert.True(SysZipUtility.Decompress(MakeArchive("t.zip", "sub/b\u00e4\u20ac.bin"), f_strOut));
+            Assert.Equal(s_stored, File.ReadAllBytes(Path.Combine(f_strOut, "sub", "b\u00e4\u20ac.bin")));
+        }
+
+        [Fact]
         public void Decompress_WithoutFolder_WritesToBaseDirectoryPlusArchiveName()
         {
             string f_strName = Path.GetFileName(m_strDir);
@@ -115,6 +143,7 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
             try
             {
                 Assert.True(SysZipUtility.Decompress(MakeArchive(f_strName + ".zip")));
+                AssertNotLocked(Path.Combine(m_strDir, f_strName + ".zip"));
                 AssertExtracted(f_strOut);
             }
             finally
@@ -137,13 +166,30 @@ namespace PrinoVex.Zip.SysZipUtils.Tests
         }
 
         [Fact]
-        public void Compress_FolderWithFilesOnlyInSubfolders_ReportsSuccess()
+        public void Compress_ReportsWhetherEveryFileInSubfoldersIsStored()
         {
             string f_strSource = Path.Combine(m_strDir, "src");
             Directory.CreateDirectory(Path.Combine(f_strSource, "sub"));
             File.WriteAllBytes(Path.Combine(f_strSource, "sub", "b.bin"), s_stored);
             Assert.True(SysZipUtility.Compress(f_strSource, Path.Combine(m_strDir, "c.zip")));
             Assert.Equal(s_stored, ReadArchive(Path.Combine(m_strDir, "c.zip"))["sub/b.bin"]);
+            // A subfolder file held open without sharing cannot be stored, so the call fails.
+            File.WriteAllBytes(Path.Combine(f_strSource, "a.txt"), s_deflated);
+            using (new FileStream(Path.Combine(f_strSource, "sub", "b.bin"), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.False(SysZipUtility.Compress(f_strSource, Path.Combine(m_strDir, "d.zip")));
+            }
+        }
+
+        [Fact]
+        public void Compress_IntoExistingFolder_WritesSourceNameZipThere()
+        {
+            string f_strSource = Path.Combine(m_strDir, "src");
+            string f_strFolder = Path.Combine(m_strDir, "dest");
+            MakeSourceFolder(f_strSource);
+            Directory.CreateDirectory(f_strFolder);
+            Assert.True(SysZipUtility.Compress(f_strSource, f_strFolder));
+            Assert.Equal(s_stored, ReadArchive(Path.Combine(f_strFolder, "src.zip"))["sub/b.bin"]);
         }
 
         [Fact]
