@@ -89,10 +89,10 @@ namespace PrinoVex.Zip.SysZipUtils
         #region Properties
 
         /// <summary>
-        /// Despite the name, this holds the central header signature 0x02014B50, which equals
+        /// This holds the central header signature 0x02014B50, which equals
         /// Common.CDFILEHEADER, not the local one.
         /// </summary>
-        public int ZipLocalHeaderSignature
+        public int Signature
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return m_intSignature; }

@@ -957,7 +957,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                         CentralDirectoryFileHeader f_objCDRecord = new CentralDirectoryFileHeader();
 
-                        f_objCDRecord.ZipLocalHeaderSignature = f_intCDSIG;
+                        f_objCDRecord.Signature = f_intCDSIG;
 
                         f_objCDRecord.VersionUsedToCompress = m_binarySourceReader.ReadInt16();
 
