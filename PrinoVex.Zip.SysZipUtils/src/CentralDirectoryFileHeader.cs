@@ -208,7 +208,7 @@ namespace PrinoVex.Zip.SysZipUtils
             set { m_shortDiskNumberOnWhichFileStarts = value; }
         }
 
-        public short InteralAttributes
+        public short InternalAttributes
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get { return m_shortInternalFileAttributes; }

@@ -985,7 +985,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                         f_objCDRecord.DiskNumberOnWhichFileStarts = m_binarySourceReader.ReadInt16();
 
-                        f_objCDRecord.InteralAttributes = m_binarySourceReader.ReadInt16();
+                        f_objCDRecord.InternalAttributes = m_binarySourceReader.ReadInt16();
 
                         f_objCDRecord.ExternalAttributes = m_binarySourceReader.ReadInt32();
 
