@@ -41,7 +41,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
         private static int NumberOfFilesInArchive = 0;
 
-        private static int NumberOfFileSProcessed = 0;
+        private static int NumberOfFilesProcessed = 0;
 
 		private static readonly ILog LogFile = LogManager.GetLogger(typeof(SysZipUtility));
 		private static DeflateProgress s_deflateProgress = (int p_percentage) => { };
@@ -1167,7 +1167,7 @@ namespace PrinoVex.Zip.SysZipUtils
                 //Assigning these to static member variables for progress indication.
                 NumberOfFilesInArchive = p_ZipEntries.Count;
 
-                NumberOfFileSProcessed = 0;
+                NumberOfFilesProcessed = 0;
 
                 //non-agressive threading model.
                 for (int i = 1; i <= 1; i++)
@@ -1251,7 +1251,7 @@ namespace PrinoVex.Zip.SysZipUtils
                     }
 
 
-                    int percent = ((NumberOfFileSProcessed++ * 200) + NumberOfFilesInArchive) / (NumberOfFilesInArchive * 2) / 4;
+                    int percent = ((NumberOfFilesProcessed++ * 200) + NumberOfFilesInArchive) / (NumberOfFilesInArchive * 2) / 4;
 
                     this.OnProgressUpdate(50 + percent);
 
