@@ -31,7 +31,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
         private ZipOutputStream m_zipOutputWriter;
 
-        private ManualResetEvent f_manualResetEvent;
+        private ManualResetEvent m_manualResetEvent;
 		
 		private List<ZipEntry> m_listZipEntries;
 
@@ -130,7 +130,7 @@ namespace PrinoVex.Zip.SysZipUtils
         /// <param name="p_strSourceFilePath"></param>
         private SysZipUtility(Configuration.MODE p_Mode, string p_strSourceFilePath)
         {
-            f_manualResetEvent = new ManualResetEvent(false);
+            m_manualResetEvent = new ManualResetEvent(false);
 
             m_strOutputPath = string.Empty;
 
@@ -192,7 +192,7 @@ namespace PrinoVex.Zip.SysZipUtils
         /// <param name="p_strSourceFilePath"></param>
         private SysZipUtility(Configuration.MODE p_Mode, string p_strSourceFilePath, string p_strOutputDirectory)
         {
-            f_manualResetEvent = new ManualResetEvent(false);
+            m_manualResetEvent = new ManualResetEvent(false);
 
             m_strOutputPath = string.Empty;
 
@@ -1179,7 +1179,7 @@ namespace PrinoVex.Zip.SysZipUtils
                     Childs.Start();
                 }
 
-                f_manualResetEvent.WaitOne();
+                m_manualResetEvent.WaitOne();
 
 
 
@@ -1257,12 +1257,12 @@ namespace PrinoVex.Zip.SysZipUtils
 
                 }
 
-                f_manualResetEvent.Set(); //'Signal for Main Thread to continue.
+                m_manualResetEvent.Set(); //'Signal for Main Thread to continue.
 
             }
             catch (Exception f_exp)
             {
-                f_manualResetEvent.Set(); //'Signal for Main Thread to continue.
+                m_manualResetEvent.Set(); //'Signal for Main Thread to continue.
                 LogFile.Error(f_exp.Message);
                 LogFile.Error(f_exp);
             }
@@ -1927,7 +1927,7 @@ namespace PrinoVex.Zip.SysZipUtils
             {
                 if (disposing)
                 {
-                    f_manualResetEvent = null;
+                    m_manualResetEvent = null;
                     m_listZipEntries = null;
 
                 }
