@@ -1066,18 +1066,18 @@ namespace PrinoVex.Zip.SysZipUtils
         /// <summary>
         /// Initialize FileStreams for the Input,Archive.
         /// </summary>
-        /// <param name="m_strOutputPath"></param>
+        /// <param name="p_strOutputPath"></param>
         /// <param name="p_strSourceFilePath"></param>
-        private void InitializeFileStreams(string m_strOutputPath, string p_strSourceFilePath)
+        private void InitializeFileStreams(string p_strOutputPath, string p_strSourceFilePath)
         {
             try
             {
-                if (File.Exists(m_strOutputPath))
+                if (File.Exists(p_strOutputPath))
                 {
-                    File.Delete(m_strOutputPath);
+                    File.Delete(p_strOutputPath);
                 }
 
-                m_fileOutput = File.Create(m_strOutputPath);
+                m_fileOutput = File.Create(p_strOutputPath);
 
                 m_zipOutputWriter = new ZipOutputStream(m_fileOutput);
 
@@ -1513,25 +1513,25 @@ namespace PrinoVex.Zip.SysZipUtils
         /// <summary>
         /// Read File/Directory to be compressed.
         /// </summary>
-        /// <param name="m_strSourcePath">Input Path.</param>
-        private bool CompressData(string m_strSourcePath)
+        /// <param name="p_strSourcePath">Input Path.</param>
+        private bool CompressData(string p_strSourcePath)
         {
             bool f_boolOperationStatus = false;
             try
             {
                 int prefixLength;
 
-                if (IsSourceAFile(m_strSourcePath))
+                if (IsSourceAFile(p_strSourcePath))
                 {
-                    prefixLength = m_strSourcePath.LastIndexOf("\\") + 1;
-                    return WriteCompressedDataToFile(m_strSourcePath, prefixLength);
+                    prefixLength = p_strSourcePath.LastIndexOf("\\") + 1;
+                    return WriteCompressedDataToFile(p_strSourcePath, prefixLength);
                 }
                 else
                 {
-                    prefixLength = m_strSourcePath.Length + (m_strSourcePath.EndsWith("\\") ? 0 : 1);
+                    prefixLength = p_strSourcePath.Length + (p_strSourcePath.EndsWith("\\") ? 0 : 1);
                 }
 
-                f_boolOperationStatus = ProcessDirectory(m_strSourcePath, prefixLength);
+                f_boolOperationStatus = ProcessDirectory(p_strSourcePath, prefixLength);
 
             }
             catch (Exception f_exp)
