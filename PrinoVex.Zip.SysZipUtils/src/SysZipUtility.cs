@@ -1206,13 +1206,13 @@ namespace PrinoVex.Zip.SysZipUtils
                 while (m_listZipEntries.Count > 0)
                 {
 
-                    var m_Entry = (ZipEntry)null;
+                    ZipEntry m_Entry = null;
 
-                    var m_streamZippedSource = (FileStream)null;
+                    FileStream m_streamZippedSource = null;
 
-                    var m_deflateSource = (DeflateStream)null;
+                    DeflateStream m_deflateSource = null;
 
-                    var m_streamOutput = (FileStream)null;
+                    FileStream m_streamOutput = null;
 
                     lock (m_listZipEntries)
                     {
