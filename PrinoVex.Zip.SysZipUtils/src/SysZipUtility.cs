@@ -1206,46 +1206,46 @@ namespace PrinoVex.Zip.SysZipUtils
                 while (m_listZipEntries.Count > 0)
                 {
 
-                    ZipEntry m_Entry = null;
+                    ZipEntry f_objEntry = null;
 
-                    FileStream m_streamZippedSource = null;
+                    FileStream f_streamZippedSource = null;
 
-                    DeflateStream m_deflateSource = null;
+                    DeflateStream f_deflateSource = null;
 
-                    FileStream m_streamOutput = null;
+                    FileStream f_streamOutput = null;
 
                     lock (m_listZipEntries)
                     {
-                        m_Entry = m_listZipEntries.First();
+                        f_objEntry = m_listZipEntries.First();
 
-                        m_listZipEntries.Remove(m_Entry);
+                        m_listZipEntries.Remove(f_objEntry);
                     }
 
 
-                    if (m_Entry.LocalHeader.CompressionMethod == 8)
+                    if (f_objEntry.LocalHeader.CompressionMethod == 8)
                     {
-                        GetOutputStream(ref m_streamZippedSource, ref m_deflateSource, ref m_streamOutput, ref m_Entry);
+                        GetOutputStream(ref f_streamZippedSource, ref f_deflateSource, ref f_streamOutput, ref f_objEntry);
 
-                        if (m_streamOutput != null && m_streamZippedSource != null && m_deflateSource != null)
+                        if (f_streamOutput != null && f_streamZippedSource != null && f_deflateSource != null)
                         {
-                            WriteDataToDestination(ref m_streamZippedSource, ref m_deflateSource, ref m_streamOutput, m_Entry);
+                            WriteDataToDestination(ref f_streamZippedSource, ref f_deflateSource, ref f_streamOutput, f_objEntry);
                         }
                         else
                         {
-                            m_streamZippedSource?.Close();
+                            f_streamZippedSource?.Close();
                         }
                     }
-                    else if (m_Entry.LocalHeader.CompressionMethod == 0)
+                    else if (f_objEntry.LocalHeader.CompressionMethod == 0)
                     {
-                        GetOutputStream(ref m_streamZippedSource, ref m_streamOutput, ref m_Entry);
+                        GetOutputStream(ref f_streamZippedSource, ref f_streamOutput, ref f_objEntry);
 
-                        if (m_streamOutput != null && m_streamZippedSource != null)
+                        if (f_streamOutput != null && f_streamZippedSource != null)
                         {
-                            WriteDataToDestination(ref m_streamZippedSource, ref m_streamOutput, m_Entry);
+                            WriteDataToDestination(ref f_streamZippedSource, ref f_streamOutput, f_objEntry);
                         }
                         else
                         {
-                            m_streamZippedSource?.Close();
+                            f_streamZippedSource?.Close();
                         }
 
                     }
