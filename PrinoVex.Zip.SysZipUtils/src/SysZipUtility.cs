@@ -332,25 +332,25 @@ namespace PrinoVex.Zip.SysZipUtils
             {
                 m_fileSource.Seek(0, System.IO.SeekOrigin.Begin);
 
-                int f_intNumber = -1;
+                int f_intSignature = -1;
 
-                while (m_fileSource.Position + 4 < m_fileSource.Length && f_intNumber != Common.EOCD_SIGNATURE)
+                while (m_fileSource.Position + 4 < m_fileSource.Length && f_intSignature != Common.EOCD_SIGNATURE)
                 {
                     if (StopDecompress)
                     {
                         break;
                     }
 
-                    f_intNumber = m_binarySourceReader.ReadInt32();
+                    f_intSignature = m_binarySourceReader.ReadInt32();
 
-                    if (f_intNumber == Common.PK_SIGNATURE)
+                    if (f_intSignature == Common.PK_SIGNATURE)
                     {
                         ZipEntry f_objZipEntry = new ZipEntry();
 
                         f_objZipEntry.OffsetInArchive = m_fileSource.Position - 4;
 
                         f_objZipEntry.LocalHeader = ReadLocalFileHeader();
-                        f_objZipEntry.LocalHeader.ZipLocalHeaderSignature = f_intNumber;
+                        f_objZipEntry.LocalHeader.ZipLocalHeaderSignature = f_intSignature;
 
                         long f_longDataEnd = m_fileSource.Position + f_objZipEntry.LocalHeader.ExtraFieldLength + f_objZipEntry.LocalHeader.CompressedSize;
 
@@ -488,8 +488,8 @@ namespace PrinoVex.Zip.SysZipUtils
 
                     try
                     {
-                        ZipEntry f_objTemp = p_listLocalHeaders.Where(ZipEntry => ZipEntry.OffsetInArchive == loop_CDHeader.OffsetOfLocalHeader).First();
-                        f_boolOperationStatus = IsMetaDataConsistent(f_objTemp.LocalHeader, loop_CDHeader);
+                        ZipEntry f_objZipEntry = p_listLocalHeaders.Where(f_objEntry => f_objEntry.OffsetInArchive == loop_CDHeader.OffsetOfLocalHeader).First();
+                        f_boolOperationStatus = IsMetaDataConsistent(f_objZipEntry.LocalHeader, loop_CDHeader);
                         if (!f_boolOperationStatus)
                         {
                             LogFile.Error("Archive Integrity Check Failed : Following Local Headers");
@@ -573,11 +573,11 @@ namespace PrinoVex.Zip.SysZipUtils
                     }
 
                     long f_longOffset = f_CDHeader.OffsetOfLocalHeader;
-                    ZipEntry f_objTemp = ReadCorruptedLocalHeaders(f_longOffset);
+                    ZipEntry f_objZipEntry = ReadCorruptedLocalHeaders(f_longOffset);
 
-                    if (p_listLocalHeaders.Contains(f_objTemp) == false)
+                    if (p_listLocalHeaders.Contains(f_objZipEntry) == false)
                     {
-                        p_listLocalHeaders.Add(f_objTemp);
+                        p_listLocalHeaders.Add(f_objZipEntry);
                     }
 
                 }
@@ -596,12 +596,12 @@ namespace PrinoVex.Zip.SysZipUtils
 
         private ZipEntry ReadCorruptedLocalHeaders(long f_longOffset)
         {
-            ZipEntry f_objTemp = new ZipEntry();
+            ZipEntry f_objZipEntry = new ZipEntry();
             try
             {
                 m_fileSource.Seek(f_longOffset, System.IO.SeekOrigin.Begin);
 
-                f_objTemp.OffsetInArchive = m_fileSource.Position;
+                f_objZipEntry.OffsetInArchive = m_fileSource.Position;
 
                 ZipLocalHeader f_objHeader = new ZipLocalHeader();
 
@@ -639,7 +639,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                 }
 
-                f_objTemp.LocalHeader = f_objHeader;
+                f_objZipEntry.LocalHeader = f_objHeader;
 
                 m_fileSource.Seek(f_objHeader.ExtraFieldLength, System.IO.SeekOrigin.Current);
 
@@ -652,7 +652,7 @@ namespace PrinoVex.Zip.SysZipUtils
                 LogFile.Error(f_exp.StackTrace);
             }
 
-            return f_objTemp;
+            return f_objZipEntry;
 
         }
         private bool ReadLocalFileHeadersFromArchive(ref List<ZipEntry> p_listZipEntries)
@@ -667,18 +667,18 @@ namespace PrinoVex.Zip.SysZipUtils
 
                 m_fileSource.Seek(0, System.IO.SeekOrigin.Begin);
 
-                int f_intNumber = -1;
+                int f_intSignature = -1;
 
-                while (f_intNumber != Common.CDFILEHEADER)
+                while (f_intSignature != Common.CDFILEHEADER)
                 {
                     if (StopDecompress)
                     {
                         return false;
                     }
 
-                    f_intNumber = m_binarySourceReader.ReadInt32();
+                    f_intSignature = m_binarySourceReader.ReadInt32();
 
-                    if (f_intNumber == Common.PK_SIGNATURE)
+                    if (f_intSignature == Common.PK_SIGNATURE)
                     {
                         ZipEntry f_objZipEntry = new ZipEntry();
 
@@ -686,7 +686,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                         ZipLocalHeader f_objHeader = new ZipLocalHeader();
 
-                        f_objHeader.ZipLocalHeaderSignature = f_intNumber;
+                        f_objHeader.ZipLocalHeaderSignature = f_intSignature;
 
                         f_objHeader.Version = m_binarySourceReader.ReadInt16();
 
@@ -1172,11 +1172,11 @@ namespace PrinoVex.Zip.SysZipUtils
                 //non-agressive threading model.
                 for (int i = 1; i <= 1; i++)
                 {
-                    Thread Childs = new Thread(new ThreadStart(this.StartUnzipping));
+                    Thread f_threadWorker = new Thread(new ThreadStart(this.StartUnzipping));
 
-                    Childs.Name = Common.ThreadIdentifier + i.ToString();
+                    f_threadWorker.Name = Common.ThreadIdentifier + i.ToString();
 
-                    Childs.Start();
+                    f_threadWorker.Start();
                 }
 
                 m_manualResetEvent.WaitOne();
@@ -1630,9 +1630,9 @@ namespace PrinoVex.Zip.SysZipUtils
 
                 byte[] buffer = new byte[Configuration.COMPRESSION_BUFFER_SIZE];
 
-                using (var streamReader = System.IO.File.OpenRead(p_strSourcePath))
+                using (var f_streamSource = System.IO.File.OpenRead(p_strSourcePath))
                 {
-                    ICSharpCode.SharpZipLib.Core.StreamUtils.Copy(streamReader, m_zipOutputWriter, buffer);
+                    ICSharpCode.SharpZipLib.Core.StreamUtils.Copy(f_streamSource, m_zipOutputWriter, buffer);
                     f_boolOperationStatus = true;
                 }
 
