@@ -534,15 +534,15 @@ namespace PrinoVex.Zip.SysZipUtils
 
             return f_boolOperationStatus;
         }
-        private bool IsMetaDataConsistent(ZipLocalHeader p_ZipEntry, CentralDirectoryFileHeader p_CDRecord)
+        private bool IsMetaDataConsistent(ZipLocalHeader p_LocalHeader, CentralDirectoryFileHeader p_CDRecord)
         {
             bool f_boolOperationStatus = false;
             try
             {
-                if (p_ZipEntry.Version == p_CDRecord.VersionNeededToDecompress &&
-                    p_ZipEntry.FileName == p_CDRecord.FileName &&
-                    p_ZipEntry.CompressedSize == p_CDRecord.CompressedSize &&
-                    p_ZipEntry.UncompressedSize == p_CDRecord.UncompressedSize)
+                if (p_LocalHeader.Version == p_CDRecord.VersionNeededToDecompress &&
+                    p_LocalHeader.FileName == p_CDRecord.FileName &&
+                    p_LocalHeader.CompressedSize == p_CDRecord.CompressedSize &&
+                    p_LocalHeader.UncompressedSize == p_CDRecord.UncompressedSize)
                 {
                     f_boolOperationStatus = true;
                 }
@@ -594,12 +594,12 @@ namespace PrinoVex.Zip.SysZipUtils
         }
 
 
-        private ZipEntry ReadCorruptedLocalHeaders(long f_longOffset)
+        private ZipEntry ReadCorruptedLocalHeaders(long p_longOffset)
         {
             ZipEntry f_objZipEntry = new ZipEntry();
             try
             {
-                m_fileSource.Seek(f_longOffset, System.IO.SeekOrigin.Begin);
+                m_fileSource.Seek(p_longOffset, System.IO.SeekOrigin.Begin);
 
                 f_objZipEntry.OffsetInArchive = m_fileSource.Position;
 
