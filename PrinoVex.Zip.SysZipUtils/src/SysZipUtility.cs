@@ -997,9 +997,7 @@ namespace PrinoVex.Zip.SysZipUtils
 
                             if (m_binarySourceReader.Read(buffer, 0, f_objCDRecord.FileNameLength) > 0)
                             {
-                                string strTemp = StringCodec.Default.ZipInputEncoding(f_objCDRecord.GeneralPurposeFlag).GetString(buffer);
-
-                                f_objCDRecord.FileName = strTemp;
+                                f_objCDRecord.FileName = StringCodec.Default.ZipInputEncoding(f_objCDRecord.GeneralPurposeFlag).GetString(buffer);
                             }
 
                         }
