@@ -1168,7 +1168,7 @@ namespace PrinoVex.Zip.SysZipUtils
                 NumberOfFilesProcessed = 0;
 
                 //non-agressive threading model.
-                for (int i = 1; i <= 1; i++)
+                for (int i = 1; i <= Configuration.MAX_NUMBER_OF_DECOMPRESSION_THREADS; i++)
                 {
                     Thread f_threadWorker = new Thread(new ThreadStart(this.StartUnzipping));
 
