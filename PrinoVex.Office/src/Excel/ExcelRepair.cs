@@ -51,7 +51,7 @@ namespace PrinoVex.Office.Excel
 
                         objOfficeFile = new OfficeFile();
 
-                        OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, FilePath = strFile, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                        OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 0, FilePath = strFile, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
 
                         // Non-OOXML files, and every file in text-extract mode, still raise a
@@ -84,7 +84,7 @@ namespace PrinoVex.Office.Excel
                             }
 
                             OnProgressUpdate(new ProgressUpdateEventArgs()
-                            { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                            { Percentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                             objOfficeFile.RepairStatus = boolRepairStatus;
                         }
@@ -209,7 +209,7 @@ namespace PrinoVex.Office.Excel
                 p_objOfficeFile.PreviewMetaData = strPreviewMetaDataFolderPath;
                 p_objOfficeFile.TemporaryLocation = m_strDeflatedOOXMLPath;
 
-                 OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                 OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 0, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                 // When unpacking fails, no checks are made and false is returned; the preview
                 // folder is still assigned, and TemporaryLocation is empty.
@@ -222,12 +222,12 @@ namespace PrinoVex.Office.Excel
 
                     // Check if Content_Type.xml exists
                     bool boolContentTypeExists = DoesFileExists(m_strDeflatedOOXMLPath, CONTENT_TYPES_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // Check if Workbook.xml exists
                     string strWorkbookFolder = m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + EXCEL_DATAFOLDER;
                     bool boolWorkbookExists = DoesFileExists(strWorkbookFolder, WORKBOOK_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // A package with no workbook cannot be repaired, so this throws before any
                     // manifest is rebuilt. The caller catches it and marks the file as failed.
@@ -266,14 +266,14 @@ namespace PrinoVex.Office.Excel
                         ConstructContentTypeXml();
                     }
 
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // Parse Manifest files
                     ParseManifests();
 
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
 
                 }

@@ -88,7 +88,7 @@ namespace PrinoVex.Office.Powerpoint
 
                         OnProgressUpdate(new ProgressUpdateEventArgs
                         {
-                            Pecentage = 0,
+                            Percentage = 0,
                             FilePath = FilePath,
                             OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                         });
@@ -126,7 +126,7 @@ namespace PrinoVex.Office.Powerpoint
 
                             OnProgressUpdate(new ProgressUpdateEventArgs
                             {
-                                Pecentage = 100,
+                                Percentage = 100,
                                 OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                             });
 
@@ -281,7 +281,7 @@ namespace PrinoVex.Office.Powerpoint
 
                 OnProgressUpdate(new ProgressUpdateEventArgs
                 {
-                    Pecentage = 0,
+                    Percentage = 0,
                     OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                 });
 
@@ -303,7 +303,7 @@ namespace PrinoVex.Office.Powerpoint
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
-                        Pecentage = 10,
+                        Percentage = 10,
                         OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
@@ -313,7 +313,7 @@ namespace PrinoVex.Office.Powerpoint
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
-                        Pecentage = 20,
+                        Percentage = 20,
                         OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
@@ -353,19 +353,19 @@ namespace PrinoVex.Office.Powerpoint
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
-                        Pecentage = 30,
+                        Percentage = 30,
                         OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
-                        Pecentage = 40,
+                        Percentage = 40,
                         OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
 
                     OnProgressUpdate(new ProgressUpdateEventArgs
                     {
-                        Pecentage = 50,
+                        Percentage = 50,
                         OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair
                     });
                 }

@@ -448,7 +448,7 @@ namespace PrinoVex.Office.Reader
         private void SysZipUtility_DeflateProgressChanged(int p_Progress)
         {
             // Extraction progress is reported under the repair category.
-            OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = p_Progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+            OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = p_Progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
         }
 
         /// <summary>
@@ -1003,10 +1003,10 @@ namespace PrinoVex.Office.Reader
                 }
 
                 // save progress status in percentage
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { FilePath = strSourcePath, Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { FilePath = strSourcePath, Percentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
                 
                 // initiate the save file operation
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
 
                 // ready the OOXML file for saving
                 if(Directory.Exists(objRepairedFile.TemporaryLocation))
@@ -1014,7 +1014,7 @@ namespace PrinoVex.Office.Reader
                     RetVal = SysZipUtility.Compress(objRepairedFile.TemporaryLocation, strSourcePath);
                 }
 
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 90, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 90, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
 
                 // check if user wants to save just the filtered text
                 if (p_objSaveParams.ExtractTextOnly == true)
@@ -1027,7 +1027,7 @@ namespace PrinoVex.Office.Reader
                     File.Copy(objRepairedFile.ExtractedTextPath, strFilteredTextPath, true);
                 }
 
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
             }
             catch(Exception exc)
             {

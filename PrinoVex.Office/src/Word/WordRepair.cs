@@ -64,7 +64,7 @@ namespace PrinoVex.Office.Word
                         SourcePath = strFilePath;
                         FileFormatType FileType = DetermineFileFormatSpecification(strFilePath);
                         objOfficeFile = new OfficeFile();
-                        OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0, FilePath = strFilePath, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                        OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 0, FilePath = strFilePath, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                         if (FileType == FileFormatType.OOXML)
                         {
                             if (!p_boolTextExtractMode)
@@ -93,7 +93,7 @@ namespace PrinoVex.Office.Word
                                     // the catch.
                                     boolStatus = false;
                                 }
-                                OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                                OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 100, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                                 objOfficeFile.RepairStatus = boolStatus;
                             }
                             else
@@ -859,7 +859,7 @@ namespace PrinoVex.Office.Word
                 p_objOfficeFile.PreviewMetaData = strRepairedMetaDataPath;
                 p_objOfficeFile.TemporaryLocation = m_strDeflatedOOXMLPath;
                 // Resets progress to 0 before the per-file milestones that follow.
-                OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 0,  OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });                
+                OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 0,  OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });                
                 if (boolStatus)
                 {
                     bool boolRels, boolRelsCorrupt, boolContentTypes;
@@ -869,9 +869,9 @@ namespace PrinoVex.Office.Word
                     // also treated as corrupt here.
                     boolRelsCorrupt = IsXmlCorrupt(RelsFolderPath, PrinoVex.Office.Common.CommonMembers.RELS_XML);
                     boolContentTypes = DoesFileExists(m_strDeflatedOOXMLPath, PrinoVex.Office.Common.CommonMembers.CONTENT_TYPES_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     bool boolDocument = DoesFileExists(m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + CommonMembers.WORD_DATAFOLDER, PrinoVex.Office.Common.CommonMembers.DOCUMENT_XML);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 20, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     // Without the main document part there is nothing to repair; the exception
                     // propagates to AdvancedRepair, which marks the file failed.
                     if (!boolDocument)
@@ -900,15 +900,15 @@ namespace PrinoVex.Office.Word
                         File.Delete(m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + CommonMembers.CONTENT_TYPES_XML);
                         ConstructContentTypeXml();
                     }
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 30, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     // Runs after both manifests exist, since parsing reads them; its exceptions go
                     // up to the caller.
                     ParseManifests();
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 40, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                     
                     // Progress jumps from 40 to 50 with no step in between; text stripping then
                     // reports 50..100.
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
 
                     // Its result is ignored; the method returns the unpacking status, or false
                     // when a step after unpacking failed.
@@ -1067,7 +1067,7 @@ namespace PrinoVex.Office.Word
                     // reader's buffer, so progress can reach 100 before the last characters are
                     // written.
                     int progress = (int)((((p_fileStream.Position * 200) + p_fileStream.Length) / (p_fileStream.Length * 2)) / 2);
-                    OnProgressUpdate(new ProgressUpdateEventArgs() { Pecentage = 50 + progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
+                    OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 50 + progress, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Repair });
                 }
             }
             catch (Exception exc)

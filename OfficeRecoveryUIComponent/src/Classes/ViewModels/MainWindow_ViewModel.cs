@@ -1893,7 +1893,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                             {
                                 this.ProgressRepair.ModelReference.ProgressItem = p_args.FilePath;
                             }
-                            this.ProgressRepair.ModelReference.ProgressPercentage = p_args.Pecentage;
+                            this.ProgressRepair.ModelReference.ProgressPercentage = p_args.Percentage;
                         }
                         break;
 
@@ -1903,7 +1903,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                             {
                                 this.ProgressSave.ModelReference.ProgressItem = p_args.FilePath;
                             }
-                            this.ProgressSave.ModelReference.ProgressPercentage = p_args.Pecentage;
+                            this.ProgressSave.ModelReference.ProgressPercentage = p_args.Percentage;
                         }
                         break;
                 }

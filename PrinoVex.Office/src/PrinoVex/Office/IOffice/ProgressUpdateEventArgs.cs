@@ -13,7 +13,7 @@ namespace PrinoVex.Office.IOffice
             Save
         }
 
-        public int Pecentage { get; set; }
+        public int Percentage { get; set; }
 
         public string FilePath { get; set; }
 
