@@ -124,7 +124,7 @@ namespace PrinoVex.Office.Common
         internal const string ENDNOTES_XML = "endnotes.xml";
         internal const string ENDNOTES_ATTRIBUTE = "application/vnd.openxmlformats-officedocument.wordprocessingml.endnotes+xml";
         internal const string ITEM_PROPS1 = "itemProps1.xml";
-        internal const string ITEM_PROPRS_ATTRIBUTES = "application/vnd.openxmlformats-officedocument.customXmlProperties+xml";
+        internal const string ITEM_PROPS1_ATTRIBUTES = "application/vnd.openxmlformats-officedocument.customXmlProperties+xml";
         internal const string STYLES_WITH_EFFECTS_XML = "stylesWithEffects.xml";
         internal const string STYLES_WITH_EFFECTS_ATTRIBUTES = "application/vnd.ms-word.stylesWithEffects+xml";
         internal const string CHARTS = "charts/chart";
@@ -140,7 +140,7 @@ namespace PrinoVex.Office.Common
         internal const string DATA = "diagrams/data";
         internal const string DATA_ATTRIBUTE = "application/vnd.openxmlformats-officedocument.drawingml.diagramData+xml";
         internal const string LAYOUT = "diagrams/layout";
-        internal const string LAYOUT_ATTTRIBUTE = "application/vnd.openxmlformats-officedocument.drawingml.diagramLayout+xml";
+        internal const string LAYOUT_ATTRIBUTE = "application/vnd.openxmlformats-officedocument.drawingml.diagramLayout+xml";
         internal const string ACTIVEX_PARTNAME = "activeX/activeX";
         internal const string ACTIVEX_CONTENTTYPE = "application/vnd.ms-office.activeX+xml";
         internal const string ACTIVEX_ATTRIBUTE = "application/vnd.ms-office.activeX";
@@ -167,7 +167,7 @@ namespace PrinoVex.Office.Common
         internal const string PRINTER_SETTINGS_ATTRIBUTE = "application/vnd.openxmlformats-officedocument.spreadsheetml.printerSettings";
         internal const string XLSB_ATTRIBUTE = "application/vnd.ms-excel.sheet.binary.macroEnabled.12";
         internal const string XLSM_ATTRIBUTE = "application/vnd.ms-excel.sheet.macroEnabled.12";
-        internal const string XLSX_EXTENSION = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
+        internal const string XLSX_ATTRIBUTE = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
         internal const string XLS_ATTRIBUTE = "application/vnd.ms-excel";
         internal const string SLDM_ATTRIBUTE = "application/vnd.ms-powerpoint.slide.macroEnabled.12";
         internal const string SLDX_ATTRIBUTE = "application/vnd.openxmlformats-officedocument.presentationml.slide";

@@ -563,7 +563,7 @@ namespace PrinoVex.Office.Excel
                     case "doc":
                         p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, DOC_ATTRIBUTE); break;
                     case "xlsx":
-                        p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, XLSX_EXTENSION); break;
+                        p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, XLSX_ATTRIBUTE); break;
                     case "xlsm":
                         p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, XLSM_ATTRIBUTE); break;
                     case "xls":

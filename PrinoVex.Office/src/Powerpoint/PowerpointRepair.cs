@@ -803,7 +803,7 @@ namespace PrinoVex.Office.Powerpoint
 
                     case "xlsx":
                         p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE,
-                            CommonMembers.XLSX_EXTENSION);
+                            CommonMembers.XLSX_ATTRIBUTE);
                         break;
 
                     case "pptx":

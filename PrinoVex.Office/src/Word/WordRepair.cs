@@ -613,7 +613,7 @@ namespace PrinoVex.Office.Word
                 }
                 else if (p_strCanonicalName.Contains(CommonMembers.ITEM_PROPS1))
                 {
-                    p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.ITEM_PROPRS_ATTRIBUTES);
+                    p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.ITEM_PROPS1_ATTRIBUTES);
                 }
                 else if (p_strCanonicalName.Contains(CommonMembers.STYLES_WITH_EFFECTS_XML))
                 {
@@ -645,7 +645,7 @@ namespace PrinoVex.Office.Word
                 }
                 else if (p_strCanonicalName.Contains(CommonMembers.LAYOUT))
                 {
-                    p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.LAYOUT_ATTTRIBUTE);
+                    p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.LAYOUT_ATTRIBUTE);
                 }
                 else if (p_strCanonicalName.Contains(CommonMembers.ACTIVEX_PARTNAME))
                 {
@@ -765,7 +765,7 @@ namespace PrinoVex.Office.Word
                         }
                     case "xlsx":
                         {
-                            p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.XLSX_EXTENSION);
+                            p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.XLSX_ATTRIBUTE);
                             break;
                         }
                     case "sldm":
