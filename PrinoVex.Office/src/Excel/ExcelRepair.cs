@@ -183,14 +183,14 @@ namespace PrinoVex.Office.Excel
 
             try
             {
-                int intNoOfFilesInZip = -1;
+                int intStatusCode = -1;
 
                 // Deflate the OOXML file into disk
                 try
                 {
                     // Unpacking is the only step allowed to throw FileDoesNotExistException out of
                     // this method. The caller skips such a file and never reports it.
-                    boolResult = DeflateOOXMLFile(out intNoOfFilesInZip);
+                    boolResult = DeflateOOXMLFile(out intStatusCode);
                 }
                 catch (FileDoesNotExistException)
                 {

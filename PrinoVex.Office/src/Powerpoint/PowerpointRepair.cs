@@ -248,12 +248,12 @@ namespace PrinoVex.Office.Powerpoint
 
             try
             {
-                int repairedFileCount = -1;
+                int intStatusCode = -1;
                 // Deflate the file
                 try
                 {
-                    // The out count is set here but is not read later in this method.
-                    boolReturnValue = DeflateOOXMLFile(out repairedFileCount);
+                    // The out status code is set here but is not read later in this method.
+                    boolReturnValue = DeflateOOXMLFile(out intStatusCode);
                 }
                 catch (FileDoesNotExistException)
                 {

@@ -224,9 +224,9 @@ namespace PrinoVex.Office.Word
             bool boolStatus = false;
             try
             {
-                int intRefImage = -1;
-                // The image reference count from unpacking is not used in this sequence.
-                boolStatus = DeflateOOXMLFile(out intRefImage);
+                int intStatusCode = -1;
+                // The status code from unpacking is not used in this sequence.
+                boolStatus = DeflateOOXMLFile(out intStatusCode);
                 if (boolStatus)
                 {
                     // Opens the unpacked location with the shell's default handler before the
@@ -837,10 +837,10 @@ namespace PrinoVex.Office.Word
             bool boolStatus = false;
             try
             {
-                int intRefImage = -1;
+                int intStatusCode = -1;
                 try
                 {
-                    boolStatus = DeflateOOXMLFile(out intRefImage);
+                    boolStatus = DeflateOOXMLFile(out intStatusCode);
                 }
                 catch (SysZipUtils.CustomExceptions.FileDoesNotExistException)
                 {
@@ -950,8 +950,8 @@ namespace PrinoVex.Office.Word
             bool boolStatus = false;
             try
             {
-                int intRefImage = -1;
-                if (DeflateOOXMLFile(out intRefImage))
+                int intStatusCode = -1;
+                if (DeflateOOXMLFile(out intStatusCode))
                 {
                     m_strRepairedMetaData = System.IO.Path.GetTempPath() + System.Guid.NewGuid().ToString();
                     System.IO.Directory.CreateDirectory(m_strRepairedMetaData);
