@@ -550,11 +550,11 @@ namespace PrinoVex.Office.Excel
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WriteExtensionAttribute(string p_strCanonicalName, string p_strAdditionalInfo, ref XmlTextWriter p_xmlWriter)
+        private void WriteExtensionAttribute(string p_strExtension, string p_strAdditionalInfo, ref XmlTextWriter p_xmlWriter)
         {
             try
             {
-                switch (p_strCanonicalName)
+                switch (p_strExtension)
                 {
                     case "docx":
                         p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, DOCX_ATTRIBUTE); break;
@@ -592,14 +592,14 @@ namespace PrinoVex.Office.Excel
                     // "jpg" gives IMAGE_QUALIFIER + "jpeg", and "svg" gives IMAGE_QUALIFIER +
                     // "svg+xml".
                     case "gif": case "jpg": case "jpeg": case "bmp": case "png": case "svg":
-                        if (p_strCanonicalName.Equals("svg"))
-                            p_strCanonicalName = "svg+xml";
-                        if(p_strCanonicalName.Equals("jpg"))
-                            p_strCanonicalName = "jpeg";
-                        p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, IMAGE_QUALIFIER + p_strCanonicalName);
+                        if (p_strExtension.Equals("svg"))
+                            p_strExtension = "svg+xml";
+                        if(p_strExtension.Equals("jpg"))
+                            p_strExtension = "jpeg";
+                        p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, IMAGE_QUALIFIER + p_strExtension);
                         break;
                     case "emf": case "wmf":
-                        p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, X_IMAGE_QUALIFIER + p_strCanonicalName);
+                        p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, X_IMAGE_QUALIFIER + p_strExtension);
                         break;
                     case "vml":
                         p_xmlWriter.WriteAttributeString(CONTENT_TYPE_ATTRIBUTE, VML_ATTRIBUTE);

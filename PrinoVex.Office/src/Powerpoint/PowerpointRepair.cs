@@ -748,13 +748,13 @@ namespace PrinoVex.Office.Powerpoint
         /// Writes Extension Attribute
         /// </summary>
         /// <param name="p_xmlWriter">XML Writer </param>
-        private void WriteExtensionAttribute(string p_strCanonicalName, string p_strAdditionalInfo
+        private void WriteExtensionAttribute(string p_strExtension, string p_strAdditionalInfo
             , ref XmlTextWriter p_xmlWriter)
         {
             try
             {
                 // Write the content type based on the case
-                switch (p_strCanonicalName)
+                switch (p_strExtension)
                 {
                     case "bmp":
                     case "gif":
@@ -765,24 +765,24 @@ namespace PrinoVex.Office.Powerpoint
                         // The extension doubles as the image subtype. "svg" becomes "svg+xml" and
                         // "jpg" becomes "jpeg", so the type comes out as the image qualifier
                         // followed by "svg+xml" or "jpeg".
-                        if (p_strCanonicalName.Equals("svg"))
+                        if (p_strExtension.Equals("svg"))
                         {
-                            p_strCanonicalName = "svg+xml";
+                            p_strExtension = "svg+xml";
                         }
 
-                        if (p_strCanonicalName.Equals("jpg"))
+                        if (p_strExtension.Equals("jpg"))
                         {
-                            p_strCanonicalName = "jpeg";
+                            p_strExtension = "jpeg";
                         }
 
                         p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE,
-                            CommonMembers.IMAGE_QUALIFIER + p_strCanonicalName);
+                            CommonMembers.IMAGE_QUALIFIER + p_strExtension);
                         break;
 
                     case "emf":
                     case "wmf":
                         p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE,
-                            CommonMembers.X_IMAGE_QUALIFIER + p_strCanonicalName);
+                            CommonMembers.X_IMAGE_QUALIFIER + p_strExtension);
                         break;
 
                     // A "bin" file gets a content type only when it came from the ActiveX or

@@ -698,13 +698,13 @@ namespace PrinoVex.Office.Word
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WriteExtensionAttribute(string p_strCanonicalName, string p_strAdditionalInfo, ref XmlTextWriter p_xmlWriter)
+        private void WriteExtensionAttribute(string p_strExtension, string p_strAdditionalInfo, ref XmlTextWriter p_xmlWriter)
         {
             try
             {
                 // Matching is on the exact lowercase extension; any other value writes no content
                 // type, leaving the Default element with only its extension.
-                switch (p_strCanonicalName)
+                switch (p_strExtension)
                 {
                     case "png":
                     case "jpg":
@@ -713,18 +713,18 @@ namespace PrinoVex.Office.Word
                     case "bmp":
                     case "svg":
                         {
-                            if (p_strCanonicalName.Equals("svg"))
+                            if (p_strExtension.Equals("svg"))
                             {
                                 // The image subtype for svg is "svg+xml" and for jpg is "jpeg", so
                                 // the extension is rewritten before being appended to the image
                                 // qualifier.
-                                p_strCanonicalName = "svg+xml";
+                                p_strExtension = "svg+xml";
                             }
-                            if (p_strCanonicalName.Equals("jpg"))
+                            if (p_strExtension.Equals("jpg"))
                             {
-                                p_strCanonicalName = "jpeg";
+                                p_strExtension = "jpeg";
                             }
-                            p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.IMAGE_QUALIFIER + p_strCanonicalName);
+                            p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.IMAGE_QUALIFIER + p_strExtension);
                             break;
                         }
                     case "emf":
@@ -732,7 +732,7 @@ namespace PrinoVex.Office.Word
                         {
                             // Metafile types use the x-prefixed image qualifier rather than the
                             // plain one.
-                            p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.X_IMAGE_QUALIFIER + p_strCanonicalName);
+                            p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_TYPE_ATTRIBUTE, CommonMembers.X_IMAGE_QUALIFIER + p_strExtension);
                             break;
                         }
                     case "bin":
