@@ -481,14 +481,14 @@ namespace PrinoVex.Office.Excel
                             continue;
 
                         var strExtensionName = Path.GetExtension(file.FullName).Replace(".", "");
-                        string strContentType = string.Empty;
+                        string strAdditionalInfo = string.Empty;
                         // The folder tag tells WriteExtensionAttribute which type a ".bin" file
                         // gets, because ActiveX and printer-settings binaries share that
                         // extension.
                         if (file.FullName.Contains(ACTIVE_X))
-                            strContentType = ACTIVE_X;
+                            strAdditionalInfo = ACTIVE_X;
                         else if (file.FullName.Contains(PRINTER_SETTINGS))
-                            strContentType = PRINTER_SETTINGS;
+                            strAdditionalInfo = PRINTER_SETTINGS;
                         // The list is created lazily and shared by reference across every
                         // recursive call, so each extension is registered once for the whole
                         // package.
@@ -504,7 +504,7 @@ namespace PrinoVex.Office.Excel
                         // Add title to XML file
                         p_xmlWriter.WriteStartElement(CONTENT_DEFAULT);
                         p_xmlWriter.WriteAttributeString(CONTENT_EXTENSION, strExtensionName);
-                        WriteExtensionAttribute(strExtensionName,strContentType, ref p_xmlWriter);
+                        WriteExtensionAttribute(strExtensionName,strAdditionalInfo, ref p_xmlWriter);
                         p_xmlWriter.WriteEndElement();
                     }
                     else

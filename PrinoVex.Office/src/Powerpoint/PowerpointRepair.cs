@@ -648,18 +648,18 @@ namespace PrinoVex.Office.Powerpoint
                             continue;
                         }
 
-                        string partname = string.Empty;
+                        string strAdditionalInfo = string.Empty;
 
                         // The folder name is passed on as a hint. It lets a "bin" extension be
                         // told apart as ActiveX or printer settings data when the content type is
                         // written.
                         if (fleInfo.FullName.Contains(CommonMembers.ACTIVE_X))
                         {
-                            partname = CommonMembers.ACTIVE_X;
+                            strAdditionalInfo = CommonMembers.ACTIVE_X;
                         }
                         else if (fleInfo.FullName.Contains(CommonMembers.PRINTER_SETTINGS))
                         {
-                            partname = CommonMembers.PRINTER_SETTINGS;
+                            strAdditionalInfo = CommonMembers.PRINTER_SETTINGS;
                         }
 
                         // The list is created on first use and passed by reference through the
@@ -685,7 +685,7 @@ namespace PrinoVex.Office.Powerpoint
                             // Write the Extension
                             p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_EXTENSION, strExtension);
 
-                            WriteExtensionAttribute(strExtension, partname, ref p_xmlWriter);
+                            WriteExtensionAttribute(strExtension, strAdditionalInfo, ref p_xmlWriter);
 
                             p_xmlWriter.WriteEndElement();
                         }

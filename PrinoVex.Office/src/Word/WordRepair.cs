@@ -499,12 +499,12 @@ namespace PrinoVex.Office.Word
                         // The extension is taken without its dot and compared case-sensitively, so
                         // "PNG" and "png" are registered separately.
                         string strFileExtension = Path.GetExtension(FileName.FullName).Replace(".", "");
-                        string strFileadditionalInfoExtension = string.Empty;
+                        string strAdditionalInfo = string.Empty;
                         if (FileName.FullName.Contains(CommonMembers.ACTIVE_X))
                         {
                             // ActiveX binaries are told apart from other .bin files by their
                             // folder, since the extension alone is the same.
-                            strFileadditionalInfoExtension = CommonMembers.ACTIVE_X;
+                            strAdditionalInfo = CommonMembers.ACTIVE_X;
                         }
                         if (p_listRegisteredExtensions == null)
                         {
@@ -518,7 +518,7 @@ namespace PrinoVex.Office.Word
                             }
                             p_xmlWriter.WriteStartElement(CommonMembers.CONTENT_DEFAULT);
                             p_xmlWriter.WriteAttributeString(CommonMembers.CONTENT_EXTENSION, strFileExtension);
-                            WriteExtensionAttribute(strFileExtension, strFileadditionalInfoExtension, ref p_xmlWriter);
+                            WriteExtensionAttribute(strFileExtension, strAdditionalInfo, ref p_xmlWriter);
                             p_xmlWriter.WriteEndElement();
                         }
                     }
