@@ -408,18 +408,18 @@ namespace PrinoVex.Office.Reader
                 String strGUID = System.Guid.NewGuid().ToString();
                 // Each extraction goes to a new folder in the temp directory named after a GUID,
                 // so concurrent or repeated runs do not collide.
-                String filesToRepair = System.IO.Path.GetTempPath() + strGUID;
+                String strDeflatedPath = System.IO.Path.GetTempPath() + strGUID;
                 // Cleared first, so a file that cannot be unpacked never keeps the previous file's folder.
                 this.m_strDeflatedOOXMLPath = string.Empty;
 
                 // The handler is subscribed again on every call, so each extraction adds one more
                 // progress report per step.
                 SysZipUtility.DeflateProgressChanged += SysZipUtility_DeflateProgressChanged;
-                boolReturnStatus = SysZipUtility.Decompress(this.SourcePath, filesToRepair);
+                boolReturnStatus = SysZipUtility.Decompress(this.SourcePath, strDeflatedPath);
 
                 if (boolReturnStatus)
                     {
-                        this.m_strDeflatedOOXMLPath = filesToRepair;
+                        this.m_strDeflatedOOXMLPath = strDeflatedPath;
                     }
 
                 // StatusCode is set to 0 once decompression returns, whether it succeeded or not;
@@ -459,7 +459,7 @@ namespace PrinoVex.Office.Reader
         /// <returns></returns>
         protected bool DoesFileExists (String p_strDataPath, String p_strFileName)
         {
-            bool boolFlag = false;
+            bool boolFileExists = false;
 
             try
             {
@@ -473,7 +473,7 @@ namespace PrinoVex.Office.Reader
                 // matches both return false.
                 if ((arrFilePath != null) && (arrFilePath.Length == 1))
                 {
-                    boolFlag = true;
+                    boolFileExists = true;
                 }
             }
             catch (NullReferenceException exc)
@@ -496,7 +496,7 @@ namespace PrinoVex.Office.Reader
                 LogFile.Error (exc.StackTrace);
             }
 
-            return boolFlag;
+            return boolFileExists;
         }
 
         /// <summary>
@@ -963,47 +963,47 @@ namespace PrinoVex.Office.Reader
                 OfficeFile objRepairedFile = p_objSaveParams.File;
 
                 // current repaired folder on the computer
-                String strSourcePath = p_objSaveParams.DestinationPath + Path.DirectorySeparatorChar + "Repaired_" + Path.GetFileName(objRepairedFile.FilePath);
+                String strDestinationFilePath = p_objSaveParams.DestinationPath + Path.DirectorySeparatorChar + "Repaired_" + Path.GetFileName(objRepairedFile.FilePath);
 
                 int nCount = 1;
 
                 // path truncation in case length > 240 chars
 
-                if (strSourcePath.Length > 240)
+                if (strDestinationFilePath.Length > 240)
                 {
-                    int nDotIndex = strSourcePath.LastIndexOf('.');
+                    int nDotIndex = strDestinationFilePath.LastIndexOf('.');
                     if (nDotIndex != -1)
                     {
-                        string strExtension = Path.GetExtension (strSourcePath);
-                        strSourcePath = strSourcePath.Substring (startIndex: 0, length: nDotIndex);
+                        string strExtension = Path.GetExtension (strDestinationFilePath);
+                        strDestinationFilePath = strDestinationFilePath.Substring (startIndex: 0, length: nDotIndex);
                         // The stem is cut to at most 239 characters and the extension is added
                         // back, so a 300-character path with ".docx" ends as 239 + 5 = 244
                         // characters.
-                        strSourcePath = strSourcePath.Substring (startIndex: 0, length: Math.Min(239, strSourcePath.Length)) + strExtension;
+                        strDestinationFilePath = strDestinationFilePath.Substring (startIndex: 0, length: Math.Min(239, strDestinationFilePath.Length)) + strExtension;
                     }
                 }
 
                 // main check for file existence
-                while (File.Exists(strSourcePath))
+                while (File.Exists(strDestinationFilePath))
                 {
                     // The name is rebuilt from the untruncated file name on every pass, so once a
                     // collision is found the 240-character limit no longer applies.
-                    strSourcePath = p_objSaveParams.DestinationPath
+                    strDestinationFilePath = p_objSaveParams.DestinationPath
                                     + Path.DirectorySeparatorChar
                                     + "Repaired_" + Path.GetFileName(objRepairedFile.FilePath);
 
-                    int nLastDotIndex = strSourcePath.LastIndexOf('.');
+                    int nLastDotIndex = strDestinationFilePath.LastIndexOf('.');
                     if (nLastDotIndex != -1)
                     {
                         // The counter goes before the last dot and rises on each pass, so
                         // "Repaired_a.docx" is tried as "Repaired_a(1).docx", then
                         // "Repaired_a(2).docx", until no file of that name exists.
-                        strSourcePath = strSourcePath.Substring(0, nLastDotIndex) + "(" + nCount++ + ")." + strSourcePath.Substring(nLastDotIndex + 1);
+                        strDestinationFilePath = strDestinationFilePath.Substring(0, nLastDotIndex) + "(" + nCount++ + ")." + strDestinationFilePath.Substring(nLastDotIndex + 1);
                     }
                 }
 
                 // save progress status in percentage
-                this.OnProgressUpdate(new ProgressUpdateEventArgs() { FilePath = strSourcePath, Percentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
+                this.OnProgressUpdate(new ProgressUpdateEventArgs() { FilePath = strDestinationFilePath, Percentage = 10, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
                 
                 // initiate the save file operation
                 this.OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 50, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
@@ -1011,7 +1011,7 @@ namespace PrinoVex.Office.Reader
                 // ready the OOXML file for saving
                 if(Directory.Exists(objRepairedFile.TemporaryLocation))
                 {
-                    RetVal = SysZipUtility.Compress(objRepairedFile.TemporaryLocation, strSourcePath);
+                    RetVal = SysZipUtility.Compress(objRepairedFile.TemporaryLocation, strDestinationFilePath);
                 }
 
                 this.OnProgressUpdate(new ProgressUpdateEventArgs() { Percentage = 90, OwnerModule = ProgressUpdateEventArgs.ProgressCategory.Save });
