@@ -199,8 +199,8 @@ namespace PrinoVex.Office.Excel
 
                 // Every repair gets its own folder under the temp path, named by a new GUID, so
                 // runs never collide.
-                string strMetaData = Guid.NewGuid().ToString();
-                string strPreviewMetaDataFolderPath = Path.GetTempPath() + strMetaData;
+                string strGUID = Guid.NewGuid().ToString();
+                string strPreviewMetaDataFolderPath = Path.GetTempPath() + strGUID;
 
                 if (!Directory.Exists(strPreviewMetaDataFolderPath))
                     Directory.CreateDirectory(strPreviewMetaDataFolderPath);
@@ -330,15 +330,15 @@ namespace PrinoVex.Office.Excel
             {
                 if (!string.IsNullOrEmpty(p_strTemporaryLocation))
                 {
-                    string strRootFolder = p_strTemporaryLocation + Path.DirectorySeparatorChar + RELS_FOLDER_NAME;
+                    string strRelsFolderPath = p_strTemporaryLocation + Path.DirectorySeparatorChar + RELS_FOLDER_NAME;
 
-                    if (!Directory.Exists(strRootFolder))
-                        Directory.CreateDirectory(strRootFolder);
+                    if (!Directory.Exists(strRelsFolderPath))
+                        Directory.CreateDirectory(strRelsFolderPath);
 
                     // The writer is left open on purpose. WriteDataToRelsXml adds the
                     // relationships and closes it, which ends the open elements and flushes the
                     // file.
-                    xtrWriter = new XmlTextWriter(strRootFolder + Path.DirectorySeparatorChar + RELS_XML, System.Text.Encoding.UTF8);
+                    xtrWriter = new XmlTextWriter(strRelsFolderPath + Path.DirectorySeparatorChar + RELS_XML, System.Text.Encoding.UTF8);
                     xtrWriter.WriteStartDocument(true);
                     xtrWriter.WriteStartElement(RELATIONSHIPS);
                     xtrWriter.WriteAttributeString(XMLNS_TAG, RELATIONS_XMLNS);

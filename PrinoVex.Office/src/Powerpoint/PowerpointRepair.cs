@@ -505,10 +505,10 @@ namespace PrinoVex.Office.Powerpoint
                     p_xmlWriter.WriteEndElement();
                 }
             }
-            catch (Exception erer)
+            catch (Exception ex)
             {
-                LogFile.Error(erer.Message);
-                LogFile.Error(erer.StackTrace);
+                LogFile.Error(ex.Message);
+                LogFile.Error(ex.StackTrace);
             }
             finally
             {
@@ -573,14 +573,14 @@ namespace PrinoVex.Office.Powerpoint
                 p_xmlWriter.WriteEndElement();
 
                 // Creating Directory info
-                DirectoryInfo excelfldrInfo = new DirectoryInfo(m_strDeflatedOOXMLPath);
+                DirectoryInfo dirInfo = new DirectoryInfo(m_strDeflatedOOXMLPath);
 
                 // The list starts as null and is created by the walk only when the first extension
                 // is registered.
                 List<string> listRegisteredExtensions = null;
 
                 // Navigate through the files
-                TailorContentTypeXml(ref p_xmlWriter, excelfldrInfo, ref listRegisteredExtensions);
+                TailorContentTypeXml(ref p_xmlWriter, dirInfo, ref listRegisteredExtensions);
 
                 listRegisteredExtensions = null;
             }

@@ -244,12 +244,12 @@ namespace PrinoVex.Office.Word
                     objProcess.Dispose();
                     // Existence is captured before the document check, so a missing main part
                     // throws before any manifest is written.
-                    bool boolRefData = DoesFileExists(m_strDeflatedOOXMLPath, PrinoVex.Office.Common.CommonMembers.CONTENT_TYPES_XML);
+                    bool boolContentTypesExists = DoesFileExists(m_strDeflatedOOXMLPath, PrinoVex.Office.Common.CommonMembers.CONTENT_TYPES_XML);
                     if (!DoesFileExists(m_strDeflatedOOXMLPath + Path.DirectorySeparatorChar + CommonMembers.WORD_DATAFOLDER, PrinoVex.Office.Common.CommonMembers.DOCUMENT_XML))
                     {
                         throw new MainContentFileMissing(PrinoVex.Office.Common.CommonMembers.DOCUMENT_XML + " : " + ExceptionMessages.FILE_NOT_FOUND);
                     }
-                    if (!boolRefData)
+                    if (!boolContentTypesExists)
                     {
                         ConstructContentTypeXml();
                     }
@@ -484,23 +484,23 @@ namespace PrinoVex.Office.Word
         {            
             try
             {
-                foreach (FileInfo FileName in p_dirInfo.GetFiles())
+                foreach (FileInfo file in p_dirInfo.GetFiles())
                 {
                     // Files under media, embeddings or activeX folders get a Default entry by
                     // extension; all other files get an Override entry by part name.
-                    if (FileName.FullName.Contains(CommonMembers.MEDIA) || FileName.FullName.Contains(CommonMembers.EMBEDDINGS) || FileName.FullName.Contains(CommonMembers.ACTIVE_X))
+                    if (file.FullName.Contains(CommonMembers.MEDIA) || file.FullName.Contains(CommonMembers.EMBEDDINGS) || file.FullName.Contains(CommonMembers.ACTIVE_X))
                     {
                         // An xml file in one of these folders is skipped; the rest of that
                         // directory's files and its subdirectories are still visited.
-                        if (FileName.Name.Contains(".xml"))
+                        if (file.Name.Contains(".xml"))
                         {
                             continue;
                         }
                         // The extension is taken without its dot and compared case-sensitively, so
                         // "PNG" and "png" are registered separately.
-                        string strFileExtension = Path.GetExtension(FileName.FullName).Replace(".", "");
+                        string strFileExtension = Path.GetExtension(file.FullName).Replace(".", "");
                         string strAdditionalInfo = string.Empty;
-                        if (FileName.FullName.Contains(CommonMembers.ACTIVE_X))
+                        if (file.FullName.Contains(CommonMembers.ACTIVE_X))
                         {
                             // ActiveX binaries are told apart from other .bin files by their
                             // folder, since the extension alone is the same.
@@ -526,9 +526,9 @@ namespace PrinoVex.Office.Word
                     {
                         string strPartnameValue = string.Empty;
                         // The manifest itself, item.xml and thumbs.db get no override.
-                        if (FileName.Name != CommonMembers.CONTENT_TYPES_XML && FileName.Name != CommonMembers.ITEM_XML && FileName.Name != CommonMembers.THUMBS_DB)
+                        if (file.Name != CommonMembers.CONTENT_TYPES_XML && file.Name != CommonMembers.ITEM_XML && file.Name != CommonMembers.THUMBS_DB)
                         {
-                            strPartnameValue = GetFileEntry(FileName.FullName);
+                            strPartnameValue = GetFileEntry(file.FullName);
                             p_xmlWriter.WriteStartElement(CommonMembers.OVERRIDE);
                             p_xmlWriter.WriteAttributeString(CommonMembers.PARTNAME, strPartnameValue);
                             WritePartnameAttribute(strPartnameValue, ref p_xmlWriter);
@@ -849,8 +849,8 @@ namespace PrinoVex.Office.Word
                 // Every call makes a new temp folder per file for preview output; it is recorded
                 // both on the reader (for CreateTempTextFile) and on the file object, and is
                 // created even when unpacking failed.
-                string strTemp = System.Guid.NewGuid().ToString();
-                string strRepairedMetaDataPath = System.IO.Path.GetTempPath() + strTemp;
+                string strGUID = System.Guid.NewGuid().ToString();
+                string strRepairedMetaDataPath = System.IO.Path.GetTempPath() + strGUID;
                 if (!System.IO.Directory.Exists(strRepairedMetaDataPath))
                 {
                     System.IO.Directory.CreateDirectory(strRepairedMetaDataPath);
@@ -1028,12 +1028,12 @@ namespace PrinoVex.Office.Word
         [MethodImpl(MethodImplOptions.NoInlining)]
         private string StripDocumentFileOfXmlTags(ref FileStream p_fileStream, ref StreamReader p_StreamReader)
         {
-            string p_strOutputPath = string.Empty;
+            string strOutputPath = string.Empty;
             bool isXmlTag = false;
             // The writer can be null when the output file already exists or creation fails; the
             // loop then still reads the whole document and reports progress but writes nothing,
             // and the path is still returned.
-            StreamWriter sw = CreateTempTextFile(out p_strOutputPath);
+            StreamWriter sw = CreateTempTextFile(out strOutputPath);
             try
             {
                 // Strips tags by toggling on '<' and '>' one character at a time; text between
@@ -1081,7 +1081,7 @@ namespace PrinoVex.Office.Word
                 sw?.Close();
                 sw = null;
             }
-            return p_strOutputPath;
+            return strOutputPath;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
