@@ -101,11 +101,11 @@ namespace PrinoVex.Office.CustomExceptions
         /// <summary>
         /// The first argument names the XML file that failed to parse and is exposed as XmlFile.
         /// </summary>
-        public MalformedXmlException(String p_strResourceName, String p_strMessage)
+        public MalformedXmlException(String p_strXmlFile, String p_strMessage)
             : base(p_strMessage)
         {
             m_strXmlFile = string.Empty;
-            m_strXmlFile = p_strResourceName;
+            m_strXmlFile = p_strXmlFile;
             return;
         }
     }
