@@ -116,24 +116,19 @@ namespace UIFrameworkUtils.Views
             bool result = false;
             try
             {
-                bool? flag;
                 // The dialog is kept in a static field because the button handler sets
                 // DialogResult on that field, not on its own instance.
                 DialogBox.m_boxObject = new DialogBox(p_strMessage, p_boxParams, p_strAccentColor, p_strTextColor, p_strProductName, p_strBuyLink);
                 DialogBox.m_boxObject.ShowDialog();
-                flag = DialogBox.m_boxObject.DialogResult;
-                bool flag2 = true;
                 // A bool? DialogResult counts as true only when it has a value and that value is
                 // true; null stays false.
-                if (flag.GetValueOrDefault() == flag2 & flag.HasValue)
+                if (DialogBox.m_boxObject.DialogResult == true)
                 {
                     result = true;
                 }
                 else
                 {
-                    flag = DialogBox.m_boxObject.DialogResult;
-                    flag2 = false;
-                    if (flag.GetValueOrDefault() == flag2 & flag.HasValue)
+                    if (DialogBox.m_boxObject.DialogResult == false)
                     {
                         result = false;
                     }
