@@ -8,6 +8,7 @@ namespace UIFrameworkUtils.Views
     using System.Windows.Input;
     using System.Windows.Media;
     using System.Windows.Navigation;
+    using UIFrameworkUtils.Classes;
     using UIFrameworkUtils.Classes.ViewModel;
     using UIFrameworkUtils.Customizations;
 
@@ -148,11 +149,11 @@ namespace UIFrameworkUtils.Views
                 switch (p_Type)
                 {
                     case DialogBoxType.OKCANCEL:
-                        this.Box_Model.AcceptButtonMessage = "OK";
-                        this.Box_Model.RejectButtonMessage = "Cancel";
+                        this.Box_Model.AcceptButtonMessage = Strings.BUTTON_OKAY;
+                        this.Box_Model.RejectButtonMessage = Strings.BUTTON_CANCEL;
                         break;
                     case DialogBoxType.OK:
-                        this.Box_Model.AcceptButtonMessage = "OK";
+                        this.Box_Model.AcceptButtonMessage = Strings.BUTTON_OKAY;
                         // With a single button, OK moves into the rightmost column that Cancel
                         // would take.
                         this.Box_Model.ButtonColumnPosition = "2";
@@ -160,8 +161,8 @@ namespace UIFrameworkUtils.Views
                         this.btn_CancelButton.Visibility = Visibility.Hidden;
                         break;
                     case DialogBoxType.YESNO:
-                        this.Box_Model.AcceptButtonMessage = "Yes";
-                        this.Box_Model.RejectButtonMessage = "No";
+                        this.Box_Model.AcceptButtonMessage = Strings.BUTTON_YES;
+                        this.Box_Model.RejectButtonMessage = Strings.BUTTON_NO;
                         break;
                 }
             }
@@ -182,37 +183,37 @@ namespace UIFrameworkUtils.Views
                         // the product name; a name with both gets the Excel image.
                         if (p_strProduct.Contains("Excel") || p_strProduct.Contains("XLSX"))
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/about-us_Excel.png";
+                            this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_INFO_EXCEL;
                         }
                         else if (p_strProduct.Contains("PowerPoint") || p_strProduct.Contains("PPTX"))
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/aboutus_ppt.png";
+                            this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_INFO_PPT;
                         }
                         else
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/AlertMessageInformation.jpg";
+                            this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_INFO;
                         }
                         break;
                     case DialogBoxLevel.CONFIRM:
                         if (p_strProduct.Contains("Excel") || p_strProduct.Contains("XLSX"))
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/help_excel.png";
+                            this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_CONFIRM_EXCEL;
                         }
                         else if (p_strProduct.Contains("PowerPoint") || p_strProduct.Contains("PPTX"))
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/help_ppt.png";
+                            this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_CONFIRM_PPT;
                         }
                         else
                         {
-                            this.m_DialogBox_ViewModel.ImageSource = "../Images/AlertMessageQuestion.jpg";
+                            this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_CONFIRM;
                         }
                         break;
                     case DialogBoxLevel.ERROR:
                         // The error and alert images do not depend on the product.
-                        this.m_DialogBox_ViewModel.ImageSource = "../Images/close2.gif";
+                        this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_ERROR;
                         break;
                     case DialogBoxLevel.ALERT:
-                        this.m_DialogBox_ViewModel.ImageSource = "../Images/alert32.jpg";
+                        this.m_DialogBox_ViewModel.ImageSource = Strings.IMG_PROMPT;
                         break;
                 }
             }

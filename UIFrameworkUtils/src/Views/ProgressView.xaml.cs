@@ -5,6 +5,7 @@ namespace UIFrameworkUtils.Views
     using System.Windows;
     using System.Windows.Input;
     using System.Windows.Media;
+    using UIFrameworkUtils.Classes;
     using UIFrameworkUtils.Classes.ViewModel;
     using UIFrameworkUtils.Customizations;
 
@@ -56,7 +57,7 @@ namespace UIFrameworkUtils.Views
                     dialogBoxParams.Level = DialogBoxLevel.CONFIRM;
                     // The confirmation reuses this window's colours and product name, read back as
                     // strings from the controls.
-                    if (DialogBox.ShowAlert("Are you sure you want to stop the current process?", dialogBoxParams, this.panel_ColorStripTop.Background.ToString(), this.lbl_ProductName.Foreground.ToString(), this.lbl_ProductName.Content.ToString(), ""))
+                    if (DialogBox.ShowAlert(Strings.PRGS_VIEW_STOP, dialogBoxParams, this.panel_ColorStripTop.Background.ToString(), this.lbl_ProductName.Foreground.ToString(), this.lbl_ProductName.Content.ToString(), ""))
                     {
                         this.OnProcessStopped(null);
                     }
@@ -79,7 +80,7 @@ namespace UIFrameworkUtils.Views
             DialogBoxParams dialogBoxParams = new DialogBoxParams();
             dialogBoxParams.Mode = DialogBoxType.YESNO;
             dialogBoxParams.Level = DialogBoxLevel.CONFIRM;
-            if (DialogBox.ShowAlert("Are you sure you want to stop the current process?", dialogBoxParams, this.panel_ColorStripTop.Background.ToString(), this.lbl_ProductName.Foreground.ToString(), this.lbl_ProductName.Content.ToString(), ""))
+            if (DialogBox.ShowAlert(Strings.PRGS_VIEW_STOP, dialogBoxParams, this.panel_ColorStripTop.Background.ToString(), this.lbl_ProductName.Foreground.ToString(), this.lbl_ProductName.Content.ToString(), ""))
             {
                 this.OnProcessStopped(sender);
                 // Tag is set before Close so the Closing handler does not ask a second time.
