@@ -116,7 +116,7 @@ namespace UIFrameworkUtils.Classes.ViewModel
         /// <summary>
         /// Getter property for the App link command.
         /// </summary>
-        public System.Windows.Input.ICommand AppInfoCommond
+        public System.Windows.Input.ICommand AppInfoCommand
         {
             // A new CommandRelay is created on every get, so each read of the property returns a
             // different command instance.
@@ -125,12 +125,12 @@ namespace UIFrameworkUtils.Classes.ViewModel
                 // No can-execute predicate, so the command is always enabled.
                 return new CommandRelay(AppInfoLinkClicked, null);
             }
-        }//end of ICommand AppInfoCommond property
+        }//end of ICommand AppInfoCommand property
 
         /// <summary>
         /// Getter property for the OK(Cancel) command.
         /// </summary>
-        public System.Windows.Input.ICommand OKCommond
+        public System.Windows.Input.ICommand OKCommand
         {
             // The command parameter must be the window itself; the view has to pass it through
             // CommandParameter.
@@ -138,51 +138,51 @@ namespace UIFrameworkUtils.Classes.ViewModel
             {
                 return new CommandRelay(OKBtnClicked, null);
             }
-        }//end of ICommand OKCommond property
+        }//end of ICommand OKCommand property
 
         /// <summary>
         /// Getter property for the Company site link command.
         /// </summary>
-        public System.Windows.Input.ICommand ComapanySiteCommond
+        public System.Windows.Input.ICommand CompanySiteCommand
         {
             get
             {
                 return new CommandRelay(CompanySiteLinkClicked, null);
             }
-        }//end of ICommand CompanySiteCommond property
+        }//end of ICommand CompanySiteCommand property
 
         /// <summary>
         /// Getter property for the FAQ's link command.
         /// </summary>
-        public System.Windows.Input.ICommand FAQsCommond
+        public System.Windows.Input.ICommand FAQsCommand
         {
             get
             {
                 return new CommandRelay(FAQsLinkClicked, null);
             }
-        }//end of ICommand FAQsCommond property
+        }//end of ICommand FAQsCommand property
 
         /// <summary>
         /// Getter property for the Blog link command.
         /// </summary>
-        public System.Windows.Input.ICommand BlogCommond
+        public System.Windows.Input.ICommand BlogCommand
         {
             get
             {
                 return new CommandRelay(BlogLinkClicked, null);
             }
-        }//end of ICommand BlogCommond property
+        }//end of ICommand BlogCommand property
 
         /// <summary>
         /// Getter property for the Contact us link command.
         /// </summary>
-        public System.Windows.Input.ICommand ContactUsCommond
+        public System.Windows.Input.ICommand ContactUsCommand
         {
             get
             {
                 return new CommandRelay(ContactUsLinkClicked, null);
             }
-        }//end of ICommand ContactUsCommond property
+        }//end of ICommand ContactUsCommand property
 
         #endregion
 
