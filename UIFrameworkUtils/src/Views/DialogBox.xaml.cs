@@ -55,11 +55,11 @@ namespace UIFrameworkUtils.Views
             this.Title = p_strProductName;
             this.lbl_ProductName.Content = p_strProductName;
             BrushConverter brushConverter = new BrushConverter();
-            Brush background = (Brush)brushConverter.ConvertFromString(p_strAccentColor);
-            this.panel_ButtonPanel.Background = background;
-            this.panel_ColorStripTop.Background = background;
-            background = (Brush)brushConverter.ConvertFromString(p_strTextColor);
-            this.lbl_ProductName.Foreground = background;
+            Brush brush = (Brush)brushConverter.ConvertFromString(p_strAccentColor);
+            this.panel_ButtonPanel.Background = brush;
+            this.panel_ColorStripTop.Background = brush;
+            brush = (Brush)brushConverter.ConvertFromString(p_strTextColor);
+            this.lbl_ProductName.Foreground = brush;
             // Only an empty string hides the buy link; a null link still calls EnableBuyLink.
             if (p_strBuyLink != "")
             {

@@ -34,12 +34,12 @@ namespace UIFrameworkUtils.Views
             this.f_Model = new ProgressView_viewModel();
             this.DataContext = this.f_Model;
             BrushConverter brushConverter = new BrushConverter();
-            Brush background = (Brush)brushConverter.ConvertFromString(p_strAccentColor);
-            this.panel_ButtonPanel.Background = background;
-            this.panel_ColorStripTop.Background = background;
+            Brush brush = (Brush)brushConverter.ConvertFromString(p_strAccentColor);
+            this.panel_ButtonPanel.Background = brush;
+            this.panel_ColorStripTop.Background = brush;
             this.lbl_ProductName.Content = p_strProductName;
-            background = (Brush)brushConverter.ConvertFromString(p_strTextColor);
-            this.lbl_ProductName.Foreground = background;
+            brush = (Brush)brushConverter.ConvertFromString(p_strTextColor);
+            this.lbl_ProductName.Foreground = brush;
             // Every close, by the user or by code, runs the confirmation unless Tag is set first.
             this.Closing += this.ProgressView_Closing;
         }
