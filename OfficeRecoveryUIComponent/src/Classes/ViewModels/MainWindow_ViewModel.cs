@@ -76,7 +76,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// <summary>
         /// It denotes the folder hierarchy shown on the UI.
         /// </summary>
-        private List<String> m_listFolderHeirarchy = null;
+        private List<String> m_listFolderHierarchy = null;
         /// <summary>
         /// It denotes the list of files to repair.
         /// </summary>
@@ -378,12 +378,12 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// </summary>
         public List<String> TreeViewHierarchy
         {
-            get { return m_listFolderHeirarchy; }
+            get { return m_listFolderHierarchy; }
             set
             {
-                if (m_listFolderHeirarchy != value)
+                if (m_listFolderHierarchy != value)
                 {
-                    m_listFolderHeirarchy = value;
+                    m_listFolderHierarchy = value;
                     this.OnPropertyChanged("TreeViewHierarchy");
                 }
             }
@@ -914,7 +914,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             //Initialize Tree Collection
             m_treeFolderView = new ObservableCollection<Tree_DataModel>();
             //Initialize Step Folder Heirarchy
-            m_listFolderHeirarchy = new List<string>();
+            m_listFolderHierarchy = new List<string>();
             //Initialize List for files to repair
             m_listFilesToRepair = new List<String>();
 
@@ -952,7 +952,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             }
 
             // set screen dimentions
-            this.SetScreenDimesions();
+            this.SetScreenDimensions();
 
             // The theme lookup receives the decorated display name, including version and license
             // suffix. The icon and step lookups below receive the bare product name.
@@ -1113,7 +1113,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// <summary>
         /// Assign theoretical width of the canvas.
         /// </summary>
-        private void SetScreenDimesions()
+        private void SetScreenDimensions()
         {
             // The working area of the primary screen only, excluding the taskbar. Other monitors
             // are not considered.
@@ -1242,7 +1242,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 ProgressSave = new ProgressView(ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                 // The stop handler must be attached before InitializeSave, because InitializeSave
                 // blocks in ShowDialog until the save finishes.
-                ProgressSave.ProcessStopped += P_SaveProgess_ProcessStopped;
+                ProgressSave.ProcessStopped += P_SaveProgress_ProcessStopped;
                 InitializeSave(l_strDestinationPath);
             }
             catch (Exception exBtn)
@@ -1300,7 +1300,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     m_PreviewWorker.DoWork += M_PreviewWorker_DoWork;
                     m_PreviewWorker.RunWorkerCompleted += M_PreviewWorker_RunWorkerCompleted;
                     PreviewProgress = new ProgressView(ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
-                    PreviewProgress.ProcessStopped += M_PreviewProgess_ProcessStopped;
+                    PreviewProgress.ProcessStopped += M_PreviewProgress_ProcessStopped;
 
                     PreviewProgress.ModelReference.LblStatus = "Loading : ";
                     PreviewProgress.ModelReference.LblPath = "File : ";
@@ -2313,15 +2313,15 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     l_objDocument.Close(Type.Missing, Type.Missing, Type.Missing);
                 }
                 //open preview  in the xps viewer 
-                XpsDocument l_objXpdDoc = new XpsDocument(l_strFileName, FileAccess.Read);
+                XpsDocument l_objXpsDoc = new XpsDocument(l_strFileName, FileAccess.Read);
                 // The FixedDocumentSequence is assigned on the UI thread, where the viewer bound
                 // to it lives.
                 System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 {
-                    this.PreviewDocumentSource = l_objXpdDoc.GetFixedDocumentSequence();
+                    this.PreviewDocumentSource = l_objXpsDoc.GetFixedDocumentSequence();
                     // The previous preview's XPS document is closed once it is replaced.
                     m_objXpsDocument?.Close();
-                    m_objXpsDocument = l_objXpdDoc;
+                    m_objXpsDocument = l_objXpsDoc;
                 });
                 l_intStatus = 1;
             }
@@ -2557,7 +2557,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// For handling saving cancel event.
         /// </summary>
         /// <param name="sender">Event Sender</param>
-        private void P_SaveProgess_ProcessStopped(Object sender)
+        private void P_SaveProgress_ProcessStopped(Object sender)
         {
             System.Windows.Controls.Button l_SenderButton = (System.Windows.Controls.Button)sender;
             try
@@ -2587,7 +2587,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// For handling previewing cancel event.
         /// </summary>
         /// <param name="sender">Event Sender</param>
-        private void M_PreviewProgess_ProcessStopped(Object sender)
+        private void M_PreviewProgress_ProcessStopped(Object sender)
         {
             try
             {
