@@ -148,7 +148,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// <summary>
         /// PRopert Content For the File Previewer
         /// </summary>
-        private FixedDocumentSequence m_strPreviewFilePath = null;
+        private FixedDocumentSequence m_objPreviewDocument = null;
         /// <summary>
         /// Property Content for PLain Text View
         /// </summary>
@@ -475,12 +475,12 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// </summary>
         public FixedDocumentSequence PreviewDocumentSource
         {
-            get { return m_strPreviewFilePath; }
+            get { return m_objPreviewDocument; }
             set
             {
-                if (m_strPreviewFilePath != value)
+                if (m_objPreviewDocument != value)
                 {
-                    m_strPreviewFilePath = value;
+                    m_objPreviewDocument = value;
                     this.OnPropertyChanged("PreviewDocumentSource");
                 }
             }
@@ -1463,16 +1463,16 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         {
             // The argument is the FilesToRepair list passed by F_AddFileWindow_efilesAdded. If it
             // is not a List<String>, nothing happens.
-            List<String> l_intFilestoRecover = e.Argument as List<String>;
+            List<String> l_listFilesToRecover = e.Argument as List<String>;
             try
             {
-                if (l_intFilestoRecover != null)
+                if (l_listFilesToRecover != null)
                 {
                     // The run markers are written at Error level so that they appear together with
                     // the errors in the same log.
                     Common.LogFile.Error("##################################################################################################################");
                     Common.LogFile.Error("Start Time : " + DateTime.Now.ToString());
-                    Common.LogFile.Error("Target Count : " + l_intFilestoRecover.Count);
+                    Common.LogFile.Error("Target Count : " + l_listFilesToRecover.Count);
                     // The reader is created afresh for every repair run, and events are hooked
                     // before the repair starts so that no found file is missed.
                     this.OfficeReader = this.GetReaderObject("{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}");
@@ -1481,7 +1481,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     {
                         // RepairFile runs synchronously on this worker thread. The engine reports
                         // results through the events hooked above.
-                        TransferControlToRepairEngine(l_intFilestoRecover, ref this.m_objOfficeReader);
+                        TransferControlToRepairEngine(l_listFilesToRecover, ref this.m_objOfficeReader);
                     }
                 }
             }
@@ -1534,7 +1534,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 // for all of them. The path is handed back through e.Result so that the completed
                 // handler can open the folder.
                 string l_strDestinationPath = l_saveFileParams[0]?.DestinationPath;
-                foreach (SaveFileParams l_salf in l_saveFileParams)
+                foreach (SaveFileParams l_objFileToSave in l_saveFileParams)
                 {
                     // The stop flag is checked both before and after the free-space check, because
                     // the user may decline to continue inside that check.
@@ -1542,14 +1542,14 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     {
                         break;
                     }
-                    this.CheckForFreeSpace(l_salf);
+                    this.CheckForFreeSpace(l_objFileToSave);
                     if (StopExtract)
                     {
                         break;
                     }
                     // Files are saved one at a time, in the order in which they appear in the
                     // tree.
-                    this.OfficeReader?.SaveFile(l_salf);
+                    this.OfficeReader?.SaveFile(l_objFileToSave);
                 }
                 e.Result = l_strDestinationPath;
                 // Cancellation is reported only after the loop has ended, so an interrupted save
@@ -1712,10 +1712,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 {
                     System.Windows.Application.Current.Dispatcher.Invoke(() =>
                     {
-                        DialogBoxParams q_params = new DialogBoxParams();
-                        q_params.Level = DialogBoxLevel.ALERT;
-                        q_params.Mode = DialogBoxType.OK;
-                        DialogBox.ShowAlert(Strings.PREVIEW_FAILURE, q_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
+                        DialogBoxParams l_params = new DialogBoxParams();
+                        l_params.Level = DialogBoxLevel.ALERT;
+                        l_params.Mode = DialogBoxType.OK;
+                        DialogBox.ShowAlert(Strings.PREVIEW_FAILURE, l_params, ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName());
                     });
                 }
                 PreviewProgress.ModelReference.ProgressPercentage = 70;
@@ -1930,7 +1930,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// <param name="p_objOfficeReader"></param>
         private bool TransferControlToRepairEngine(List<string> p_listFilesToRepair, ref IOfficeReader p_objOfficeReader)
         {
-            Boolean p_boolStatus = false;
+            Boolean l_boolStatus = false;
             try
             {
                 OfficeParams l_objParams = new OfficeParams();
@@ -1940,14 +1940,14 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 l_objParams.RepairMode = OfficeParams.RepairType.Advanced;
                 l_objParams.ExtractText = false;
                 l_objParams.RepairFileList = p_listFilesToRepair;
-                p_boolStatus = p_objOfficeReader.RepairFile(l_objParams);
+                l_boolStatus = p_objOfficeReader.RepairFile(l_objParams);
             }
             catch (Exception ex)
             {
                 Common.LogFile.Error(ex.Message);
                 Common.LogFile.Error(ex.StackTrace);
             }
-            return p_boolStatus;
+            return l_boolStatus;
         }
 
         /// <summary>
@@ -2170,9 +2170,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             Boolean isSelected = false;
             try
             {
-                foreach (Tree_DataModel f_Onedrive in this.FolderTree)
+                foreach (Tree_DataModel f_RootFolder in this.FolderTree)
                 {
-                    foreach (TreeItem f_file in f_Onedrive.ItemList)
+                    foreach (TreeItem f_file in f_RootFolder.ItemList)
                     {
                         // The check is a nullable comparison. Both null (indeterminate) and false
                         // count as not selected.
@@ -2199,7 +2199,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         /// <returns></returns>
         private string CreateParentDirectory(String p_strDestinationPath)
         {
-            Int32 SUFFIX_NUMBER = 1;
+            Int32 l_intSuffixNumber = 1;
             String strDestinationPath = p_strDestinationPath;
             try
             {
@@ -2212,11 +2212,11 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     // The lowest free suffix is used. Example: if "Name" and "Name(1)" exist,
                     // "Name(2)" is created. Gaps are filled, so "Name(1)" is reused once it has
                     // been deleted.
-                    while (Directory.Exists(strDestinationPath + "(" + SUFFIX_NUMBER + ")"))
+                    while (Directory.Exists(strDestinationPath + "(" + l_intSuffixNumber + ")"))
                     {
-                        SUFFIX_NUMBER = SUFFIX_NUMBER + 1;
+                        l_intSuffixNumber = l_intSuffixNumber + 1;
                     }
-                    strDestinationPath = strDestinationPath + "(" + SUFFIX_NUMBER + ")";
+                    strDestinationPath = strDestinationPath + "(" + l_intSuffixNumber + ")";
                 }
                 Directory.CreateDirectory(strDestinationPath);
             }
@@ -2248,9 +2248,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     m_SaveWorker.RunWorkerCompleted += M_SaveWorker_RunWorkerCompleted;
 
                     //Find selected files 
-                    foreach (Tree_DataModel f_Onedrive in this.FolderTree)
+                    foreach (Tree_DataModel f_RootFolder in this.FolderTree)
                     {
-                        foreach (TreeItem f_file in f_Onedrive.ItemList)
+                        foreach (TreeItem f_file in f_RootFolder.ItemList)
                         {
                             SaveFileParams l_savefile = new SaveFileParams();
                             l_savefile.DestinationPath = p_strDestinationPath;
@@ -2290,14 +2290,14 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             Int32 l_intStatus = -1;
             // A hidden Word instance is started for every render and always quit in the finally
             // block, whether the render succeeds or fails.
-            Microsoft.Office.Interop.Word.Application m_appObj = new Microsoft.Office.Interop.Word.Application();
-            m_appObj.Application.Visible = false;
+            Microsoft.Office.Interop.Word.Application l_objWordApplication = new Microsoft.Office.Interop.Word.Application();
+            l_objWordApplication.Application.Visible = false;
             try
             {
                 string l_strDocument = f_strPreviewFilePath;
                 // The repaired file is opened as a new document based on it, so the source file
                 // itself stays unmodified.
-                m_appObj.Documents.Add(l_strDocument);
+                l_objWordApplication.Documents.Add(l_strDocument);
                 string l_strFileName = System.IO.Path.GetTempPath() + System.IO.Path.GetFileNameWithoutExtension(l_strDocument) + ".xps";
 
                 //Get the the file name out
@@ -2305,7 +2305,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 // An XPS file that already exists is reused without being regenerated.
                 if (!File.Exists(l_strFileName))
                 {
-                    var l_objDocument = ((Microsoft.Office.Interop.Word._Document)(m_appObj.ActiveDocument));
+                    var l_objDocument = ((Microsoft.Office.Interop.Word._Document)(l_objWordApplication.ActiveDocument));
 
                     object l_objFileName = l_strFileName;
 
@@ -2336,8 +2336,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             }
             finally
             {
-                m_appObj.Quit(Type.Missing, Type.Missing, Type.Missing);
-                m_appObj = null;
+                l_objWordApplication.Quit(Type.Missing, Type.Missing, Type.Missing);
+                l_objWordApplication = null;
             }
             return l_intStatus;
         }
@@ -2446,9 +2446,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             try
             {
                 //Get the root elements
-                foreach (Tree_DataModel f_Onedrive in this.FolderTree)
+                foreach (Tree_DataModel f_RootFolder in this.FolderTree)
                 {
-                    foreach (TreeItem f_file in f_Onedrive.ItemList)
+                    foreach (TreeItem f_file in f_RootFolder.ItemList)
                     {
                         if (Tree_ItemHelper.GetIsChecked(f_file) == true)
                         {
