@@ -2329,10 +2329,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             {
                 l_intStatus = -1;
             }
-            catch (Exception eINterop)
+            catch (Exception exInterop)
             {
                 Common.LogFile.Error("Interop : ");
-                Common.LogFile.Error(eINterop.Message);
+                Common.LogFile.Error(exInterop.Message);
             }
             finally
             {
@@ -2358,18 +2358,18 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 OfficeRecoveryUIComponent.AxContainer.ObjectHolder.PreviewProgressChanged += ObjectHolder_PreviewProgressChanged;
                 MainWindow.Obj_AxObjectHolder.OpenFile(f_strPreviewFilePath);
             }
-            catch (Exception xRpp) when (xRpp.Message.Contains("An error was encountered while generating a preview."))
+            catch (Exception ex) when (ex.Message.Contains("An error was encountered while generating a preview."))
             {
                 return -2;
             }
-            catch (Exception rpp) when (rpp.Message.Contains("File Highly Corrupt"))
+            catch (Exception ex) when (ex.Message.Contains("File Highly Corrupt"))
             {
                 return -1;
             }
-            catch (Exception rRpp)
+            catch (Exception ex)
             {
-                Common.LogFile.Error(rRpp.Message);
-                Common.LogFile.Error(rRpp.StackTrace);
+                Common.LogFile.Error(ex.Message);
+                Common.LogFile.Error(ex.StackTrace);
             }
             return 0;
         }
@@ -2576,10 +2576,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     this.OfficeReader.StopExport();
                 }
             }
-            catch (Exception exAWH)
+            catch (Exception ex)
             {
-                Common.LogFile.Error(exAWH.Message);
-                Common.LogFile.Error(exAWH.StackTrace);
+                Common.LogFile.Error(ex.Message);
+                Common.LogFile.Error(ex.StackTrace);
             }
         }
 
@@ -2603,10 +2603,10 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                     this.OfficeReader.StopPreview();
                 }
             }
-            catch (Exception exAWH)
+            catch (Exception ex)
             {
-                Common.LogFile.Error(exAWH.Message);
-                Common.LogFile.Error(exAWH.StackTrace);
+                Common.LogFile.Error(ex.Message);
+                Common.LogFile.Error(ex.StackTrace);
             }
         }
 
