@@ -36,55 +36,55 @@ namespace OfficeRecoveryUIComponent.Classes.Tree_FolderView
         {
             try
             {
-                IParentNode<object> __objParent = p_dependencyObject as IParentNode<object>;
+                IParentNode<object> l_ItemAsParent = p_dependencyObject as IParentNode<object>;
 
-                DependencyObject __Parent = p_dependencyObject as DependencyObject;
+                DependencyObject l_ChangedItem = p_dependencyObject as DependencyObject;
 
                 // A null new value is not pushed down, so a parent set to partly checked by the
                 // code below leaves its children as they are.
-                if (null != __objParent && (bool?)p_PropertyArgs.NewValue != null)
+                if (null != l_ItemAsParent && (bool?)p_PropertyArgs.NewValue != null)
                 {
-                    foreach (var __dps in __objParent.GetChildrenNodes())
+                    foreach (var l_Child in l_ItemAsParent.GetChildrenNodes())
                     {
                         // Each child's own change handler runs in turn and recomputes this item,
                         // so one click cascades down and back up the tree.
-                        SetIsChecked((DependencyObject)__dps, (Nullable<bool>)p_PropertyArgs.NewValue);
+                        SetIsChecked((DependencyObject)l_Child, (Nullable<bool>)p_PropertyArgs.NewValue);
                     }
                 }
-                if (null != __Parent)
+                if (null != l_ChangedItem)
                 {
-                    IParentNode<object> __NodeParent = __Parent.GetValue(ScanParentProperty) as IParentNode<object>;
+                    IParentNode<object> l_ScanParentNode = l_ChangedItem.GetValue(ScanParentProperty) as IParentNode<object>;
 
-                    DependencyObject __DepenParent = __Parent.GetValue(ScanParentProperty) as DependencyObject;
+                    DependencyObject l_ScanParent = l_ChangedItem.GetValue(ScanParentProperty) as DependencyObject;
 
                     // Children that are indeterminate (null) count in neither tally, so a parent
                     // whose children are all null ends up false.
-                    var __Single = __NodeParent?.GetChildrenNodes()?.Where(x => GetIsChecked(x as DependencyObject) == true)?.Count() ?? 0;
+                    var l_intCheckedCount = l_ScanParentNode?.GetChildrenNodes()?.Where(x => GetIsChecked(x as DependencyObject) == true)?.Count() ?? 0;
 
-                    var __UnChked = __NodeParent?.GetChildrenNodes()?.Where(x => GetIsChecked(x as DependencyObject) == false)?.Count() ?? 0;
+                    var l_intUncheckedCount = l_ScanParentNode?.GetChildrenNodes()?.Where(x => GetIsChecked(x as DependencyObject) == false)?.Count() ?? 0;
 
                     // Both tallies above zero gives null (partly checked); any checked with none
                     // unchecked gives true; otherwise false.
-                    if (__Single > 0 && __UnChked > 0)
+                    if (l_intCheckedCount > 0 && l_intUncheckedCount > 0)
                     {
                         // Setting the parent raises its handler, which pushes the state to its
                         // children and carries on up to its own ScanParent.
-                        SetIsChecked(__DepenParent, null);
+                        SetIsChecked(l_ScanParent, null);
                     }
-                    else if(__Single > 0 )
+                    else if(l_intCheckedCount > 0 )
                     {
-                        SetIsChecked(__DepenParent, true);
+                        SetIsChecked(l_ScanParent, true);
                     }
                     else
                     {
-                        SetIsChecked(__DepenParent, false);
+                        SetIsChecked(l_ScanParent, false);
                     }
                 }
             }
-            catch(Exception m)
+            catch(Exception ex)
             {
-                Common.LogFile.Error(m.Message);
-                Common.LogFile.Error(m.StackTrace);
+                Common.LogFile.Error(ex.Message);
+                Common.LogFile.Error(ex.StackTrace);
             }
         }
 
