@@ -38,7 +38,7 @@ namespace OfficeRecoveryUIComponent.Classes.Tree_FolderView
             {
                 IParentNode<object> l_ItemAsParent = p_dependencyObject as IParentNode<object>;
 
-                DependencyObject l_ChangedItem = p_dependencyObject as DependencyObject;
+                DependencyObject l_ChangedItem = p_dependencyObject;
 
                 // A null new value is not pushed down, so a parent set to partly checked by the
                 // code below leaves its children as they are.
