@@ -592,8 +592,8 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         {
             try
             {
-                string strRaidoBtnName = Parameters as string;
-                switch (strRaidoBtnName)
+                string strRadioBtnName = Parameters as string;
+                switch (strRadioBtnName)
                 {
                     case "Add File(s)":
                         IsSearchSourcePanelVisible = Visibility.Hidden;
@@ -913,16 +913,16 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                             }
                             try
                             {
-                                FileInfo selctFile = new FileInfo(filePath);
+                                FileInfo selectedFile = new FileInfo(filePath);
 
-                                FileInfoDataModel sltFileDataModel = new FileInfoDataModel
+                                FileInfoDataModel selectedFileDataModel = new FileInfoDataModel
                                 {
                                     Select = s_MasterCheckBoxStatus,
                                     Path = filePath,
-                                    Size = selctFile.Length / 1024
+                                    Size = selectedFile.Length / 1024
                                 };
-                                lstSelectedFileList?.Add(sltFileDataModel);
-                                m_progressView.ModelReference.ProgressItem = selctFile.FullName;
+                                lstSelectedFileList?.Add(selectedFileDataModel);
+                                m_progressView.ModelReference.ProgressItem = selectedFile.FullName;
                                 // fileCount starts at 1, so the last of 3 files gives exactly 100
                                 // and the first gives 33.
                                 fprogress = ((double)fileCount++ / (double)lstSelectedFiles.Length) * 100;
@@ -1010,26 +1010,26 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 m_progressView.ModelReference.ProgressItem = p_CurrentDirectory.FullName;
                 m_progressView.ModelReference.ProgressPercentage = 0;
                 string strProductName = ConfigurationSettings.GetProductName();
-                string strSerchFilter = string.Empty;
+                string strSearchFilter = string.Empty;
 
                 // If the product name matches none of these, the filter stays empty and GetFiles
                 // is called with an empty pattern.
                 if (strProductName.Contains("Word") || strProductName.Contains("DOCX"))
                 {
-                    strSerchFilter = ConfigurationSettings.m_strFileSearchFilter_Word;
+                    strSearchFilter = ConfigurationSettings.m_strFileSearchFilter_Word;
                 }
                 else if (strProductName.Contains("Excel") || strProductName.Contains("XLSX"))
                 {
-                    strSerchFilter = ConfigurationSettings.m_strFileSearchFilter_Excel;
+                    strSearchFilter = ConfigurationSettings.m_strFileSearchFilter_Excel;
                 }
                 else if (strProductName.Contains("PowerPoint") || strProductName.Contains("PPTX"))
                 {
-                    strSerchFilter = ConfigurationSettings.m_strFileSearchFilter_Powerpoint;
+                    strSearchFilter = ConfigurationSettings.m_strFileSearchFilter_Powerpoint;
                 }
 
                 // Only files directly in this folder are read here; deeper folders are handled by
                 // the recursive calls below.
-                FileInfo[] allFiles = p_CurrentDirectory.GetFiles(strSerchFilter);
+                FileInfo[] allFiles = p_CurrentDirectory.GetFiles(strSearchFilter);
                 foreach (FileInfo fileFoundInDirectory in allFiles)
                 {
                     if (AbortSearch)
@@ -1154,23 +1154,23 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
             try
             {
                 string strProductName = ConfigurationSettings.GetProductName();
-                string strSerchFilter = string.Empty;
+                string strSearchFilter = string.Empty;
 
                 if (strProductName.Contains("Word") || strProductName.Contains("DOCX"))
                 {
-                    strSerchFilter = ConfigurationSettings.m_strFileSearchFilter_Word;
+                    strSearchFilter = ConfigurationSettings.m_strFileSearchFilter_Word;
                 }
                 else if (strProductName.Contains("Excel") || strProductName.Contains("XLSX"))
                 {
-                    strSerchFilter = ConfigurationSettings.m_strFileSearchFilter_Excel;
+                    strSearchFilter = ConfigurationSettings.m_strFileSearchFilter_Excel;
                 }
                 else if (strProductName.Contains("PowerPoint") || strProductName.Contains("PPTX"))
                 {
-                    strSerchFilter = ConfigurationSettings.m_strFileSearchFilter_Powerpoint;
+                    strSearchFilter = ConfigurationSettings.m_strFileSearchFilter_Powerpoint;
                 }
 
                 // An empty or null path throws here, so the empty list is returned after logging.
-                string[] allFiles = Directory.GetFiles(f_strPath, strSerchFilter, SearchOption.TopDirectoryOnly);
+                string[] allFiles = Directory.GetFiles(f_strPath, strSearchFilter, SearchOption.TopDirectoryOnly);
                 if (allFiles != null && allFiles.Length > 0)
                 {
                     foreach (string file in allFiles)
