@@ -73,13 +73,13 @@ namespace OfficeRecoveryUIComponent
             {
                 if (CheckIfAppRunning() == true)
                 {
-                    DialogBoxParams searchDialogParams = new DialogBoxParams();
-                    searchDialogParams.Level = DialogBoxLevel.INFO;
-                    searchDialogParams.Mode = DialogBoxType.OK;
+                    DialogBoxParams dialogBoxParams = new DialogBoxParams();
+                    dialogBoxParams.Level = DialogBoxLevel.INFO;
+                    dialogBoxParams.Mode = DialogBoxType.OK;
 
                     // The alert uses the theme colour of the configured product with white text;
                     // an empty product name gives an empty colour string.
-                    if (DialogBox.ShowAlert(Strings.APP_ALREADY_RUNNING, searchDialogParams,
+                    if (DialogBox.ShowAlert(Strings.APP_ALREADY_RUNNING, dialogBoxParams,
                         ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()), "#FFFFFF",
                         ConfigurationSettings.GetProductName(), "") == true)
                     {

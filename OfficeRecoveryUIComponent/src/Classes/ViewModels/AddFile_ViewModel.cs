@@ -694,13 +694,13 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
 
                 if (selectedFiles == null || selectedFiles.Count() == 0)
                 {
-                    DialogBoxParams p_objAlertDialogBoxParams = new DialogBoxParams()
+                    DialogBoxParams objAlertDialogBoxParams = new DialogBoxParams()
                     {
                         Mode = DialogBoxType.OK,
                         Level = DialogBoxLevel.ERROR
                     };
 
-                    DialogBox.ShowAlert(Strings.NO_SELECT_REPAIR_ERROR, p_objAlertDialogBoxParams,
+                    DialogBox.ShowAlert(Strings.NO_SELECT_REPAIR_ERROR, objAlertDialogBoxParams,
                         ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                         ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName(), "");
                     return;
@@ -711,13 +711,13 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 // Duplicates are reported, but the remaining files are still queued.
                 if (boolDuplicateFound)
                 {
-                    DialogBoxParams p_objAlertDialogBoxParams = new DialogBoxParams()
+                    DialogBoxParams objAlertDialogBoxParams = new DialogBoxParams()
                     {
                         Mode = DialogBoxType.OK,
                         Level = DialogBoxLevel.ERROR
                     };
 
-                    DialogBox.ShowAlert(Strings.FILE_DUPLICATE_ADD, p_objAlertDialogBoxParams,
+                    DialogBox.ShowAlert(Strings.FILE_DUPLICATE_ADD, objAlertDialogBoxParams,
                         ConfigurationSettings.GetThemeColor(ConfigurationSettings.GetProductName()),
                         ConfigurationSettings.m_strTextColor, ConfigurationSettings.GetProductName(), "");
                 }
@@ -1297,7 +1297,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 if (m_workerVolumeSearcher != null && m_workerVolumeSearcher.IsBusy)
                 {
                     m_workerVolumeSearcher.CancelAsync();
-                    DialogBoxParams p_objAlertDialogBoxParams = new DialogBoxParams()
+                    DialogBoxParams objAlertDialogBoxParams = new DialogBoxParams()
                     {
                         Level = DialogBoxLevel.ERROR,
                         Mode = DialogBoxType.OK
