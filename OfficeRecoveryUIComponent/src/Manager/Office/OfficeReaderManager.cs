@@ -91,18 +91,18 @@ namespace OfficeRecoveryUIComponent.Manager.Office
             MethodInfo objMethodInfo = null;
             object objInstanceOfTheClass = null;
             Type typeNewType = p_type;
-            Type[] typeParamtersType = null;
+            Type[] typeParametersType = null;
             int ctr = 0;
             try
             {
                 // One slot per argument; for example, three arguments give a Type array of length
                 // 3. A null array throws and is logged.
-                typeParamtersType = new Type[p_objParameterForTheMethod.GetUpperBound(0) + 1];
-                foreach (Object obj in p_objParameterForTheMethod)
+                typeParametersType = new Type[p_objParameterForTheMethod.GetUpperBound(0) + 1];
+                foreach (Object objParameter in p_objParameterForTheMethod)
                 {
-                    if (obj != null)
+                    if (objParameter != null)
                     {
-                        typeParamtersType[ctr] = obj.GetType();
+                        typeParametersType[ctr] = objParameter.GetType();
                     }
                     ctr = ctr + 1;
                 }
@@ -110,7 +110,7 @@ namespace OfficeRecoveryUIComponent.Manager.Office
                 // If no overload matches these types, objMethodInfo stays null and Invoke throws,
                 // which is caught and logged. A null argument has no type and leaves its slot
                 // empty, so the method is then found by its name alone.
-                objMethodInfo = Array.IndexOf(typeParamtersType, null) < 0 ? typeNewType.GetMethod(p_strMethodName, typeParamtersType) : typeNewType.GetMethod(p_strMethodName);
+                objMethodInfo = Array.IndexOf(typeParametersType, null) < 0 ? typeNewType.GetMethod(p_strMethodName, typeParametersType) : typeNewType.GetMethod(p_strMethodName);
 
                 //Create an Instance of the Object to fetch the Method
                 objInstanceOfTheClass = typeNewType.GetConstructor(Type.EmptyTypes).Invoke(null);
@@ -130,7 +130,7 @@ namespace OfficeRecoveryUIComponent.Manager.Office
                 objMethodInfo = null;
                 objInstanceOfTheClass = null;
                 typeNewType = null;
-                typeParamtersType = null;
+                typeParametersType = null;
             }
             return objReturnValue;
         }
