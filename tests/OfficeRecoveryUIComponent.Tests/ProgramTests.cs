@@ -52,7 +52,7 @@ namespace OfficeRecoveryUIComponent.Tests
             OfficeReaderParams l_Params = new OfficeReaderParams
             {
                 DllPath = Path.Combine(l_strDir, (string)l_Entry.Attribute("Dll")),
-                FactoryclassName = (string)l_Entry.Attribute("ClassName"),
+                FactoryClassName = (string)l_Entry.Attribute("ClassName"),
                 Parameters = new object[] { p_strKey }
             };
             MemoryAppender l_Log = new MemoryAppender();

@@ -1787,7 +1787,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                 oParameters[0] = p_strPath;
                 objReaderParams = new OfficeReaderParams();
                 objReaderParams.DllPath = strDllName;
-                objReaderParams.FactoryclassName = strFactoryClassName;
+                objReaderParams.FactoryClassName = strFactoryClassName;
                 objReaderParams.Parameters = oParameters;
 
                 OfficeReaderManager objManager = new OfficeReaderManager();

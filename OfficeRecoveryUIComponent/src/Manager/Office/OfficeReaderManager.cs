@@ -34,7 +34,7 @@ namespace OfficeRecoveryUIComponent.Manager.Office
                     // Every type is checked; if several match, the last one wins. A match must be
                     // a class whose chain reaches a base named IOfficeFactory and whose direct
                     // base is abstract.
-                    if (objAssemblyType.Name.Equals(p_objOfficeParams.FactoryclassName) && !objAssemblyType.IsInterface && objAssemblyType.IsClass && CheckBaseType(objAssemblyType) && objAssemblyType.BaseType != null && objAssemblyType.BaseType.IsAbstract)
+                    if (objAssemblyType.Name.Equals(p_objOfficeParams.FactoryClassName) && !objAssemblyType.IsInterface && objAssemblyType.IsClass && CheckBaseType(objAssemblyType) && objAssemblyType.BaseType != null && objAssemblyType.BaseType.IsAbstract)
                     {
                         // A result that does not implement IOfficeReader throws here and the
                         // method returns null.

@@ -7,7 +7,7 @@ namespace OfficeRecoveryUIComponent.Reader.Manager
     class OfficeReaderParams
     {
         string strDllPath = null;
-        string strFactoryclassName = null;
+        string strFactoryClassName = null;
         /// <summary>
         /// The element types of these values choose the CreateInstance overload, so a null element
         /// leaves that slot's type unset.
@@ -22,10 +22,10 @@ namespace OfficeRecoveryUIComponent.Reader.Manager
             set { strDllPath = value; }
         }
 
-        public string FactoryclassName
+        public string FactoryClassName
         {
-            get { return strFactoryclassName; }
-            set { strFactoryclassName = value; }
+            get { return strFactoryClassName; }
+            set { strFactoryClassName = value; }
         }
 
         public object[] Parameters
