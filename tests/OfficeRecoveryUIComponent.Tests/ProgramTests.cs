@@ -48,7 +48,7 @@ namespace OfficeRecoveryUIComponent.Tests
         {
             string l_strDir = AppDomain.CurrentDomain.BaseDirectory;
             XElement l_Entry = XDocument.Load(Path.Combine(l_strDir, "XML", "OfficeReader.xml")).Descendants("Reader")
-                .Single(r => (string)r.Attribute("Name") == "Office Reader" && ((string)r.Attribute("Extensions")).Contains(Constants.FILE_POWERPOINT_DOCX));
+                .Single(r => (string)r.Attribute("Name") == "Office Reader" && ((string)r.Attribute("Extensions")).Contains(Constants.FILE_POWERPOINT_PPTX));
             OfficeReaderParams l_Params = new OfficeReaderParams
             {
                 DllPath = Path.Combine(l_strDir, (string)l_Entry.Attribute("Dll")),

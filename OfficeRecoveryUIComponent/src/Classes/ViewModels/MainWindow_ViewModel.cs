@@ -2003,7 +2003,7 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
                                     // PowerPoint constant is chosen. ClassName and Dll must also
                                     // be present, or the exception is logged and both outputs end
                                     // up empty.
-                                    if ((l_currNode.Attributes["Extensions"].Value.ToLower().Contains(Constants.FILE_POWERPOINT_DOCX.ToLower()))
+                                    if ((l_currNode.Attributes["Extensions"].Value.ToLower().Contains(Constants.FILE_POWERPOINT_PPTX.ToLower()))
                                         && "Office Reader".ToLower() == l_currNode.Attributes["Name"].Value.ToLower())
                                     {
                                         p_FactoryClassName = l_currNode.Attributes["ClassName"].Value;

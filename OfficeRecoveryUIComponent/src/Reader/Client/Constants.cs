@@ -8,6 +8,6 @@ namespace OfficeRecoveryUIComponent.Reader.Client
         /// <summary>
         /// Extension that a Reader entry must list to be the PowerPoint reader.
         /// </summary>
-        internal const string FILE_POWERPOINT_DOCX = ".pptx";
+        internal const string FILE_POWERPOINT_PPTX = ".pptx";
     }
 }
