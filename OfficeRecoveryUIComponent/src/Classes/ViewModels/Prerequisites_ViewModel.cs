@@ -211,9 +211,9 @@ namespace OfficeRecoveryUIComponent.Classes.ViewModels
         public event PropertyChangedEventHandler PropertyChanged;
 
 
-        private void OnPropertyChanged(string p_strMessage)
+        private void OnPropertyChanged(string p_strPropertyName)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(p_strMessage));            
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(p_strPropertyName));            
         }
         #endregion
     }
